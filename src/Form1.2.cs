@@ -17,6 +17,13 @@ namespace MG80ParameterTransferTool
     public partial class Form1 : Form
     {
         #region"MyRegion Form Initialize)"
+        public Form1()
+        {
+            InitializeComponent();
+            txtIPAdr.Text = strCmdIpAdr;
+            vAlldefaultParam();
+        }
+
         /// <summary>
         /// Runs once at startup. If another process with the same name is running, it exits;
         /// otherwise it sets up the log file and the initial button states.
@@ -108,7 +115,7 @@ namespace MG80ParameterTransferTool
         #region MyRegion Event [Button Connect / Disconnect]"
         /// <summary>
         /// Connects only when this PC has an address containing "192.168.1". The unit is reached at
-        /// the fixed TCP_CMD_IP_ADR and TCP_CMD_PORT.
+        /// strCmdIpAdr (App.config UnitIPAddress, TCP_CMD_IP_ADR by default) and TCP_CMD_PORT.
         /// </summary>
         private void btnConnect_Click(object sender, EventArgs e)
         {
@@ -147,14 +154,14 @@ namespace MG80ParameterTransferTool
                 {
                     // This TcpClient constructor already connects, so on a first attempt Connected
                     // is normally true and the else branch below is taken.
-                    objSck = new TcpClient(TCP_CMD_IP_ADR,TCP_CMD_PORT);
+                    objSck = new TcpClient(strCmdIpAdr,TCP_CMD_PORT);
                 }
 
                 //Conneck
                 if (objSck.Connected == false)
                 {
                     // This path only runs for a client that was kept but is no longer connected.
-                    objSck.Connect(TCP_CMD_IP_ADR, TCP_CMD_PORT);
+                    objSck.Connect(strCmdIpAdr, TCP_CMD_PORT);
                     if (objSck.Connected)
                     {
                         UpdateBtnConnect(true);

@@ -25,7 +25,7 @@ namespace MG80ParameterTransferTool
             // bySendData is reused by every command, so it is zeroed first to keep bytes from a
             // longer earlier frame out of this one.
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdMCV(wk_iLibIdx, (int)wk_iMasterPresetVal, ref bySendData);
+            iSendDataSize = MakeSetCmdMCV(wk_iLibIdx, (int)wk_iMasterPresetVal, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -42,7 +42,7 @@ namespace MG80ParameterTransferTool
             // truncation as the master preset.
             wk_iRefPoint = g_stWorksRefPoint[wk_iLibIdx].RefPointVal;
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdDPT(wk_iLibIdx, (int)wk_iRefPoint, ref bySendData);
+            iSendDataSize = MakeSetCmdDPT(wk_iLibIdx, (int)wk_iRefPoint, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -63,7 +63,7 @@ namespace MG80ParameterTransferTool
             wk_iTarget = Convert.ToInt32(g_stWorksCompMde[wk_iLibIdx].strTarget);
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdCMM(wk_iLibIdx, wk_iDan, wk_iTarget, ref bySendData);
+            iSendDataSize = MakeSetCmdCMM(wk_iLibIdx, wk_iDan, wk_iTarget, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -79,7 +79,7 @@ namespace MG80ParameterTransferTool
             wk_iComKumi = Convert.ToInt32(g_stWorksCompMde[wk_iLibIdx].strKumi);
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdCMS(wk_iLibIdx, wk_iComKumi, ref bySendData);
+            iSendDataSize = MakeSetCmdCMS(wk_iLibIdx, wk_iComKumi, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -105,7 +105,7 @@ namespace MG80ParameterTransferTool
             iWriteData = g_WorksCompVal[wk_iLibIdx, wk_iLibSubIdx];
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdCMV(wk_iLibIdx, wk_iDan, wk_iLibSubIdx, (int)iWriteData, ref bySendData);
+            iSendDataSize = MakeSetCmdCMV(wk_iLibIdx, wk_iDan, wk_iLibSubIdx, (int)iWriteData, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -119,7 +119,7 @@ namespace MG80ParameterTransferTool
             wk_iDatatype = Convert.ToInt32(g_stWorksDatatype.Datatype);
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdHDR(wk_iDatatype, ref bySendData);
+            iSendDataSize = MakeSetCmdHDR(wk_iDatatype, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -133,7 +133,7 @@ namespace MG80ParameterTransferTool
             wk_iDatadel = Convert.ToInt32(g_stWorksDatadelimiter.Datadel);
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdSEP(wk_iDatadel, ref bySendData);
+            iSendDataSize = MakeSetCmdSEP(wk_iDatadel, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -149,7 +149,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
             // The address is passed as the string the user entered; any format checking is left to
             // MakeSetCmdNIP.
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdNIP(wk_strIpadr, ref bySendData);
+            iSendDataSize = MakeSetCmdNIP(wk_strIpadr, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -163,7 +163,7 @@ namespace MG80ParameterTransferTool
             wk_strGateway = g_stWorksNewWork.strGateway;
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdNGW(wk_strGateway, ref bySendData);
+            iSendDataSize = MakeSetCmdNGW(wk_strGateway, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -177,7 +177,7 @@ namespace MG80ParameterTransferTool
             wk_strSubnet = g_stWorksNewWork.strSubnet;
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdNSM(wk_strSubnet, ref bySendData);
+            iSendDataSize = MakeSetCmdNSM(wk_strSubnet, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -191,7 +191,7 @@ namespace MG80ParameterTransferTool
             wk_iDatataype = Convert.ToInt32(g_stWorksProtocol.PTL);
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdNPC(wk_iDatataype, ref bySendData);
+            iSendDataSize = MakeSetCmdNPC(wk_iDatataype, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -205,7 +205,7 @@ namespace MG80ParameterTransferTool
             wk_iPort = Convert.ToInt32(g_stWorksPort.PORT);
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdNPN(wk_iPort, ref bySendData);
+            iSendDataSize = MakeSetCmdNPN(wk_iPort, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -223,7 +223,7 @@ namespace MG80ParameterTransferTool
             Array.Clear(bySendData, 0, bySendData.Length);
             // The first argument is fixed at 0 and only the control value comes from the work
             // settings.
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdNDT(0, wk_Control, ref bySendData);
+            iSendDataSize = MakeSetCmdNDT(0, wk_Control, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -237,7 +237,7 @@ namespace MG80ParameterTransferTool
             wk_iResponse = Convert.ToInt32(g_stWorksResponseSetting.RES);
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdCRP(wk_iResponse, ref bySendData);
+            iSendDataSize = MakeSetCmdCRP(wk_iResponse, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -252,7 +252,7 @@ namespace MG80ParameterTransferTool
             int iSendDataSize;
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdCRP(1, ref bySendData);
+            iSendDataSize = MakeSetCmdCRP(1, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -269,7 +269,7 @@ namespace MG80ParameterTransferTool
             wk_iResponse = Convert.ToInt32(g_stParamResponseSetting.RES);
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdCRP(wk_iResponse, ref bySendData);
+            iSendDataSize = MakeSetCmdCRP(wk_iResponse, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -283,7 +283,7 @@ namespace MG80ParameterTransferTool
             int iSendDataSize;
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MG80LL.MG80LLN.MakeSetCmdSAV(ref bySendData);
+            iSendDataSize = MakeSetCmdSAV(ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -297,12 +297,12 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private int iCmdVerifyCTR(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
 
             if (g_stParamRegionalsetting.Region != g_stWorksRegionalsetting.Region)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![Region::" + g_stParamRegionalsetting.Region + "," + g_stWorksRegionalsetting.Region + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
 
@@ -310,12 +310,12 @@ namespace MG80ParameterTransferTool
 
         private int iCmdVerifyMOD(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
 
             if (g_stParamOperationMode.MODE != g_stWorksOperationMode.MODE)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![MODE::" + g_stParamOperationMode.MODE + "," + g_stWorksOperationMode.MODE + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
 
@@ -323,7 +323,7 @@ namespace MG80ParameterTransferTool
 
         private int iCmdVerifyIPR(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
             int wk_iLibIdx = 0;
 
             wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
@@ -333,7 +333,7 @@ namespace MG80ParameterTransferTool
             if (g_stParamInpuresol[wk_iLibIdx].strResol != g_stWorksInpuresol[wk_iLibIdx].strResol)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![InputResol::Resol::Axis=" + wk_iLibIdx + "," + g_stParamInpuresol[wk_iLibIdx].strResol + "," + g_stWorksInpuresol[wk_iLibIdx].strResol + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
 
@@ -341,7 +341,7 @@ namespace MG80ParameterTransferTool
 
         private int iCmdVerifyOPR(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
             int wk_iLibIdx = 0;
 
             wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
@@ -350,14 +350,14 @@ namespace MG80ParameterTransferTool
             if (g_stParamOutresol[wk_iLibIdx].strPOL != g_stWorksOutresol[wk_iLibIdx].strPOL)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![OutputResl::Pol::Axis=" + wk_iLibIdx + "," + g_stParamOutresol[wk_iLibIdx].strPOL + "," + g_stWorksOutresol[wk_iLibIdx].strPOL + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             else
             {
                 if (g_stParamOutresol[wk_iLibIdx].strResol != g_stWorksOutresol[wk_iLibIdx].strResol)
                 {
                     backgroundWorker1.ReportProgress(-1, "Verify Error![OutputResl::Resol::Axis=" + wk_iLibIdx + "," + g_stParamOutresol[wk_iLibIdx].strResol + "," + g_stWorksOutresol[wk_iLibIdx].strResol + "]");
-                    iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                    iErrCode = DEF_E_ID_VERIFYERR;
                 }
             }
             return iErrCode;
@@ -366,7 +366,7 @@ namespace MG80ParameterTransferTool
 
         private int iCmdVerifyOPD(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
             int wk_iLibIdx = 0;
 
             wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
@@ -375,15 +375,15 @@ namespace MG80ParameterTransferTool
             {
                 // strAxisLabelAscii must have an entry for every axis index that appears in the
                 // verify table.
-                backgroundWorker1.ReportProgress(-1, "Verify Error![OutDat::Axis=" + GlobalDefine.strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamOutDat[wk_iLibIdx].strOutDat + "," + g_stWorksOutDat[wk_iLibIdx].strOutDat + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                backgroundWorker1.ReportProgress(-1, "Verify Error![OutDat::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamOutDat[wk_iLibIdx].strOutDat + "," + g_stWorksOutDat[wk_iLibIdx].strOutDat + "]");
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyADD(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
             int wk_iLibIdx = 0;
             wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
 
@@ -392,117 +392,117 @@ namespace MG80ParameterTransferTool
             // the step is run again.
             if (g_stParamAxisAdd[wk_iLibIdx].strMainSign != g_stWorksAxisAdd[wk_iLibIdx].strMainSign)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::MainSign::Axis=" + GlobalDefine.strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamAxisAdd[wk_iLibIdx].strMainSign + "," + g_stWorksAxisAdd[wk_iLibIdx].strMainSign + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::MainSign::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamAxisAdd[wk_iLibIdx].strMainSign + "," + g_stWorksAxisAdd[wk_iLibIdx].strMainSign + "]");
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             else if (g_stParamAxisAdd[wk_iLibIdx].strMainAxis != g_stWorksAxisAdd[wk_iLibIdx].strMainAxis)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::MainAxis::Axis=" + GlobalDefine.strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamAxisAdd[wk_iLibIdx].strMainAxis + "," + g_stWorksAxisAdd[wk_iLibIdx].strMainAxis + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::MainAxis::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamAxisAdd[wk_iLibIdx].strMainAxis + "," + g_stWorksAxisAdd[wk_iLibIdx].strMainAxis + "]");
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             else if (g_stParamAxisAdd[wk_iLibIdx].strSubSign != g_stWorksAxisAdd[wk_iLibIdx].strSubSign)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::SubSign::Axis=" + GlobalDefine.strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamAxisAdd[wk_iLibIdx].strSubSign + "," + g_stWorksAxisAdd[wk_iLibIdx].strSubSign + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::SubSign::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamAxisAdd[wk_iLibIdx].strSubSign + "," + g_stWorksAxisAdd[wk_iLibIdx].strSubSign + "]");
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             else if (g_stParamAxisAdd[wk_iLibIdx].strSubAxis != g_stWorksAxisAdd[wk_iLibIdx].strSubAxis)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::SubAxis::Axis=" + GlobalDefine.strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamAxisAdd[wk_iLibIdx].strSubAxis + "," + g_stWorksAxisAdd[wk_iLibIdx].strSubAxis + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::SubAxis::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamAxisAdd[wk_iLibIdx].strSubAxis + "," + g_stWorksAxisAdd[wk_iLibIdx].strSubAxis + "]");
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyPSS(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
             int wk_iLibIdx = 0;
 
             wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
 
             if (g_stParamPreset[wk_iLibIdx].PresetVal != g_stWorksPreset[wk_iLibIdx].PresetVal)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![PresetVal::Val::Axis=" + GlobalDefine.strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamPreset[wk_iLibIdx].PresetVal + "," + g_stWorksPreset[wk_iLibIdx].PresetVal + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                backgroundWorker1.ReportProgress(-1, "Verify Error![PresetVal::Val::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamPreset[wk_iLibIdx].PresetVal + "," + g_stWorksPreset[wk_iLibIdx].PresetVal + "]");
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyMCM(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
 
             if (g_stParamMasterAlignment.Master != g_stWorksMasterAlignment.Master)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![Master::" + g_stParamMasterAlignment.Master + "," + g_stWorksMasterAlignment.Master + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyMCV(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
             int wk_iLibIdx = 0;
 
             wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
 
             if (g_stParamMPreset[wk_iLibIdx].MPresetVal != g_stWorksMPreset[wk_iLibIdx].MPresetVal)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![MasterPresetVal::Val::Axis=" + GlobalDefine.strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamMPreset[wk_iLibIdx].MPresetVal + "," + g_stWorksMPreset[wk_iLibIdx].MPresetVal + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                backgroundWorker1.ReportProgress(-1, "Verify Error![MasterPresetVal::Val::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamMPreset[wk_iLibIdx].MPresetVal + "," + g_stWorksMPreset[wk_iLibIdx].MPresetVal + "]");
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyDPT(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
             int wk_iLibIdx = 0;
 
             wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
 
             if (g_stParamRefPoint[wk_iLibIdx].RefPointVal != g_stWorksRefPoint[wk_iLibIdx].RefPointVal)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![RefPoint::Val::Axis=" + GlobalDefine.strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamRefPoint[wk_iLibIdx].RefPointVal + "," + g_stWorksRefPoint[wk_iLibIdx].RefPointVal + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                backgroundWorker1.ReportProgress(-1, "Verify Error![RefPoint::Val::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamRefPoint[wk_iLibIdx].RefPointVal + "," + g_stWorksRefPoint[wk_iLibIdx].RefPointVal + "]");
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyCMM(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
             int wk_iLibIdx = 0;
 
             wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
 
             if (g_stParamCompMde[wk_iLibIdx].strDan != g_stWorksCompMde[wk_iLibIdx].strDan)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![Comp::Dan::Axis=" + GlobalDefine.strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamCompMde[wk_iLibIdx].strDan + "," + g_stWorksCompMde[wk_iLibIdx].strDan + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                backgroundWorker1.ReportProgress(-1, "Verify Error![Comp::Dan::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamCompMde[wk_iLibIdx].strDan + "," + g_stWorksCompMde[wk_iLibIdx].strDan + "]");
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyCMS(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
             int wk_iLibIdx = 0;
 
             wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
 
             if (g_stParamCompMde[wk_iLibIdx].strKumi != g_stWorksCompMde[wk_iLibIdx].strKumi)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![Comp::Kumi::Axis=" + GlobalDefine.strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamCompMde[wk_iLibIdx].strKumi + "," + g_stWorksCompMde[wk_iLibIdx].strKumi + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                backgroundWorker1.ReportProgress(-1, "Verify Error![Comp::Kumi::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamCompMde[wk_iLibIdx].strKumi + "," + g_stWorksCompMde[wk_iLibIdx].strKumi + "]");
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyCMV(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
             int wk_iLibIdx = 0;
             int wk_iLibSubIdx = 0;
             int wk_iDanKumi;
@@ -522,120 +522,120 @@ namespace MG80ParameterTransferTool
             // Values are compared as long, so no truncation affects this check.
             if (wk_iParamVal != wk_iWorksVal)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![Comp::Val::Axis=" + GlobalDefine.strAxisLabelAscii[wk_iLibIdx] + ",kumidan=" + GlobalDefine.strCmpKumiDanAscii[wk_iDanKumi][wk_iLibSubIdx] + "," + wk_iParamVal + "," + wk_iWorksVal + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                backgroundWorker1.ReportProgress(-1, "Verify Error![Comp::Val::Axis=" + strAxisLabelAscii[wk_iLibIdx] + ",kumidan=" + strCmpKumiDanAscii[wk_iDanKumi][wk_iLibSubIdx] + "," + wk_iParamVal + "," + wk_iWorksVal + "]");
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyHDR(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
 
             if (g_stParamDatatype.Datatype != g_stWorksDatatype.Datatype)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![Datatype::" + g_stParamDatatype.Datatype + "," + g_stWorksDatatype.Datatype + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifySEP(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
 
             if (g_stParamDatadelimiter.Datadel != g_stWorksDatadelimiter.Datadel)
             {
                 // The log tag reads "Datatype" even though this compares the delimiter.
                 backgroundWorker1.ReportProgress(-1, "Verify Error![Datatype::" + g_stParamDatadelimiter.Datadel + "," + g_stWorksDatadelimiter.Datadel + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyNIP(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
 
             if (g_stParamNewWork.strIpadr != g_stWorksNewWork.strIpadr)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![IP Addr::" + g_stParamNewWork.strIpadr + "," + g_stWorksNewWork.strIpadr + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyNGW(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
 
             if (g_stParamNewWork.strGateway != g_stWorksNewWork.strGateway)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![DefaultGateWay::" + g_stParamNewWork.strGateway + "," + g_stWorksNewWork.strGateway + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyNSM(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
 
             if (g_stParamNewWork.strSubnet != g_stWorksNewWork.strSubnet)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![SubnetMask::" + g_stParamNewWork.strSubnet + "," + g_stWorksNewWork.strSubnet + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyNPC(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
 
             if (g_stParamProtocol.PTL != g_stWorksProtocol.PTL)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![Protocol::" + g_stParamProtocol.PTL + "," + g_stWorksProtocol.PTL + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyNPN(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
 
             if (g_stParamPort.PORT != g_stWorksPort.PORT)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![Port::" + g_stParamPort.PORT + "," + g_stWorksPort.PORT + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyNDT(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
 
             // Only the control value is compared; the output field is not checked.
             if (g_stParamOutputControl.Control != g_stWorksOutputControl.Control)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![NDT::Wait::" + g_stParamOutputControl.Control + "," + g_stWorksOutputControl.Control + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
 
         private int iCmdVerifyCRP(string strInpBuf, ref string OutBuf)
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
 
             // In sequences that force CRP to 1 and then restore it, this compares against the work
             // value, not the forced one.
             if (g_stParamResponseSetting.RES != g_stWorksResponseSetting.RES)
             {
                 backgroundWorker1.ReportProgress(-1, "Verify Error![Response::" + g_stParamResponseSetting.RES + "," + g_stWorksResponseSetting.RES + "]");
-                iErrCode = GlobalDefine.DEF_E_ID_VERIFYERR;
+                iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
         }
@@ -651,7 +651,7 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private int iMG80CmdFunctions()
         {
-            int iErrCode = GlobalDefine.DEF_OK;
+            int iErrCode = DEF_E_ID_OK;
             int wk_iLibIdx;
             string wk_InpBuf;
             string wk_OutBuf;
@@ -664,61 +664,61 @@ namespace MG80ParameterTransferTool
             wk_iLibIdx = g_stCmdCntrok.iCmdSeqStep;
             switch (g_stCmdCntrok.iCmdSeqKind)
             {
-                case GlobalDefine.CMD_SEQ_KIND_READ:
+                case CMD_SEQ_KIND_READ:
                     g_stCmdCntrok.iCmdSeqId = tbl_CmdSeqRead[wk_iLibIdx, 0];
                     g_stCmdCntrok.iCmdSeqVal1 = tbl_CmdSeqRead[wk_iLibIdx, 1];
                     g_stCmdCntrok.iCmdSeqVal2 = tbl_CmdSeqRead[wk_iLibIdx, 2];
                     g_stCmdCntrok.iCmdSeqVal3 = tbl_CmdSeqRead[wk_iLibIdx, 3];
                     g_stCmdCntrok.iCmdSeqVal4 = tbl_CmdSeqRead[wk_iLibIdx, 4];
                     break;
-                case GlobalDefine.CMD_SEQ_KIND_WRITE:
+                case CMD_SEQ_KIND_WRITE:
                     g_stCmdCntrok.iCmdSeqId = tbl_CmdSeqWrite[wk_iLibIdx, 0];
                     g_stCmdCntrok.iCmdSeqVal1 = tbl_CmdSeqWrite[wk_iLibIdx, 1];
                     g_stCmdCntrok.iCmdSeqVal2 = tbl_CmdSeqWrite[wk_iLibIdx, 2];
                     g_stCmdCntrok.iCmdSeqVal3 = tbl_CmdSeqWrite[wk_iLibIdx, 3];
                     g_stCmdCntrok.iCmdSeqVal4 = tbl_CmdSeqWrite[wk_iLibIdx, 4];
                     break;
-                case GlobalDefine.CMD_SEQ_KIND_VERIFY:
+                case CMD_SEQ_KIND_VERIFY:
                     g_stCmdCntrok.iCmdSeqId = tbl_CmdSeqVerify[wk_iLibIdx, 0];
                     g_stCmdCntrok.iCmdSeqVal1 = tbl_CmdSeqVerify[wk_iLibIdx, 1];
                     g_stCmdCntrok.iCmdSeqVal2 = tbl_CmdSeqVerify[wk_iLibIdx, 2];
                     g_stCmdCntrok.iCmdSeqVal3 = tbl_CmdSeqVerify[wk_iLibIdx, 3];
                     g_stCmdCntrok.iCmdSeqVal4 = tbl_CmdSeqVerify[wk_iLibIdx, 4];
                     break;
-                // An unknown sequence kind falls through to CMD_SEQ_ID_NONE, which clears bWaitFlg
+                // An unknown sequence kind falls through to CMD_ID_NON, which clears bWaitFlg
                 // and reports success without touching the device.
                 default:
-                    g_stCmdCntrok.iCmdSeqId = GlobalDefine.CMD_SEQ_ID_NONE;
+                    g_stCmdCntrok.iCmdSeqId = CMD_ID_NON;
                     break;
             }
 
             switch (g_stCmdCntrok.iCmdSeqId)
             {
                 //--Command STEP
-                case GlobalDefine.CMD_SEQ_ID_NONE:
+                case CMD_ID_NON:
                     g_stCmdCntrok.bWaitFlg = false;
-                    iErrCode = GlobalDefine.DEF_OK;
+                    iErrCode = DEF_E_ID_OK;
                     break;
                 // Only logs; bWaitFlg is left as it was, so any delay comes from whoever drives
                 // the steps.
-                case GlobalDefine.CMD_SEQ_ID_WAIT:
+                case CMD_ID_WAIT:
                     backgroundWorker1.ReportProgress(-1, "Wait...\r\n");
-                    iErrCode = GlobalDefine.DEF_OK;
+                    iErrCode = DEF_E_ID_OK;
                     break;
 
                 //--Read
-                case GlobalDefine.CMD_SEQ_ID_READ_CFG:
+                case CMD_ID_READ_CFG:
                     iErrCode = iCmdReadCFG(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_CTR:
+                case CMD_ID_READ_CTR:
                     iErrCode = iCmdReadCTR(wk_InpBuf, ref wk_OutBuf);
                     break;
                 // Same read as READ_CTR, plus a guard: a region of 0 on the device ends the step
                 // with DEF_E_ID_PARAMERR. int.Parse throws if the read left Region null or
                 // non-numeric.
-                case GlobalDefine.CMD_SEQ_ID_READ_CTR_ERR:
+                case CMD_ID_READ_CTR2:
                     iErrCode = iCmdReadCTR(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         int wk_iRegion = int.Parse(g_stParamRegionalsetting.Region);
                         if (0 == wk_iRegion)
@@ -726,116 +726,116 @@ namespace MG80ParameterTransferTool
                             // Tagged with progress value -3 rather than the -1 used by verify
                             // messages, so the progress handler can tell the two apart.
                             backgroundWorker1.ReportProgress(-3, "CTR Error");
-                            iErrCode = GlobalDefine.DEF_E_ID_PARAMERR;
+                            iErrCode = DEF_E_ID_PARAMERR;
                         }
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_MOD:
+                case CMD_ID_READ_MOD:
                     iErrCode = iCmdReadMOD(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_IPR:
+                case CMD_ID_READ_IPR:
                     iErrCode = iCmdReadIPR(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_OPR:
+                case CMD_ID_READ_OPR:
                     iErrCode = iCmdReadOPR(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_OPD:
+                case CMD_ID_READ_OPD:
                     iErrCode = iCmdReadOPD(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_ADD:
+                case CMD_ID_READ_ADD:
                     iErrCode = iCmdReadADD(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_PSS:
+                case CMD_ID_READ_PSS:
                     iErrCode = iCmdReadPSS(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_MCM:
+                case CMD_ID_READ_MCM:
                     iErrCode = iCmdReadMCM(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_MCV:
+                case CMD_ID_READ_MCV:
                     iErrCode = iCmdReadMCV(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_DPT:
+                case CMD_ID_READ_DPT:
                     iErrCode = iCmdReadDPT(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_CMM:
+                case CMD_ID_READ_CMM:
                     iErrCode = iCmdReadCMM(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_CMS:
+                case CMD_ID_READ_CMS:
                     iErrCode = iCmdReadCMS(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_CMV:
+                case CMD_ID_READ_CMV:
                     iErrCode = iCmdReadCMV(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_HDR:
+                case CMD_ID_READ_HDR:
                     iErrCode = iCmdReadHDR(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_SEP:
+                case CMD_ID_READ_SEP:
                     iErrCode = iCmdReadSEP(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_NIP:
+                case CMD_ID_READ_NIP:
                     iErrCode = iCmdReadNIP(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_NGW:
+                case CMD_ID_READ_NGW:
                     iErrCode = iCmdReadNGW(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_NSM:
+                case CMD_ID_READ_NSM:
                     iErrCode = iCmdReadNSM(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_NPC:
+                case CMD_ID_READ_NPC:
                     iErrCode = iCmdReadNPC(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_NPN:
+                case CMD_ID_READ_NPN:
                     iErrCode = iCmdReadNPN(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_NDT:
+                case CMD_ID_READ_NDT:
                     iErrCode = iCmdReadNDT(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_CRP:
+                case CMD_ID_READ_CRP:
                     iErrCode = iCmdReadCRP(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_READ_NMC:
+                case CMD_ID_READ_NMC:
                     iErrCode = iCmdReadNMC(wk_InpBuf, ref wk_OutBuf);
                     break;
 
                 //--Write
-                case GlobalDefine.CMD_SEQ_ID_WRITE_CTR:
+                case CMD_ID_WRITE_CTR:
                     iErrCode = iCmdWriteCTR(wk_InpBuf, ref wk_OutBuf);
                     break;
                 // Writes the region only when the value just read from the device differs from the
                 // work value, which avoids a redundant write. It relies on an earlier read step
                 // having filled g_stParamRegionalsetting.
-                case GlobalDefine.CMD_SEQ_ID_WRITE_CTR2:
+                case CMD_ID_WRITE_CTR2:
                     if (g_stParamRegionalsetting.Region != g_stWorksRegionalsetting.Region)
                     {
                         iErrCode = iCmdWriteCTR(wk_InpBuf, ref wk_OutBuf);
                     }
                     else
                     {
-                        iErrCode = GlobalDefine.DEF_OK;
+                        iErrCode = DEF_E_ID_OK;
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_MOD:
+                case CMD_ID_WRITE_MOD:
                     iErrCode = iCmdWriteMOD(wk_InpBuf, ref wk_OutBuf);
                     break;
                 // MOD2, MOD3 and MOD4 overwrite the work mode before writing, so whatever mode the
                 // user entered is replaced. A later MOD step that should send the user's value
                 // needs that value restored first.
-                case GlobalDefine.CMD_SEQ_ID_WRITE_MOD2:
+                case CMD_ID_WRITE_MOD_0:
                     g_stWorksOperationMode.MODE = "0";
                     iErrCode = iCmdWriteMOD(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_MOD3:
+                case CMD_ID_WRITE_MOD_1:
                     g_stWorksOperationMode.MODE = "1";
                     iErrCode = iCmdWriteMOD(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_MOD4:
+                case CMD_ID_WRITE_MOD_2:
                     g_stWorksOperationMode.MODE = "0";
                     iErrCode = iCmdWriteMOD(wk_InpBuf, ref wk_OutBuf);
                     // The write result is discarded and the step always reports success, so a
                     // failure here never stops the sequence.
-                    iErrCode = GlobalDefine.DEF_OK;
+                    iErrCode = DEF_E_ID_OK;
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_IPR:
+                case CMD_ID_WRITE_IPR:
                     // When both the device and the work settings have master alignment "1", the
                     // input resolution write is skipped and the step counts as successful. The
                     // empty branch is intentional control flow.
@@ -849,7 +849,7 @@ namespace MG80ParameterTransferTool
                         iErrCode = iCmdWriteIPR(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_OPR:
+                case CMD_ID_WRITE_OPR:
                     // Same master-alignment skip as the input resolution step, applied to the
                     // output resolution.
                     if ((g_stParamMasterAlignment.Master == "1") &&
@@ -862,261 +862,261 @@ namespace MG80ParameterTransferTool
                         iErrCode = iCmdWriteOPR(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_OPD:
+                case CMD_ID_WRITE_OPD:
                     iErrCode = iCmdWriteOPD(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_ADD:
+                case CMD_ID_WRITE_ADD:
                     iErrCode = iCmdWriteADD(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_PSS:
+                case CMD_ID_WRITE_PSS:
                     iErrCode = iCmdWritePSS(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_MCM:
+                case CMD_ID_WRITE_MCM:
                     iErrCode = iCmdWriteMCM(wk_InpBuf, ref wk_OutBuf);
                     break;
                 // Writes master alignment only when it differs from the device, and records a
                 // successful change in bMasterChgFlg so that the MCM_SAV step can act on it.
-                case GlobalDefine.CMD_SEQ_ID_WRITE_MCM2:
+                case CMD_ID_WRITE_MCM2:
                     if (g_stParamMasterAlignment.Master != g_stWorksMasterAlignment.Master)
                     {
                         iErrCode = iCmdWriteMCM(wk_InpBuf, ref wk_OutBuf);
-                        if (GlobalDefine.DEF_OK == iErrCode)
+                        if (DEF_E_ID_OK == iErrCode)
                         {
                             g_stCmdCntrok.bMasterChgFlg = true;
                         }
                     }
                     else
                     {
-                        iErrCode = GlobalDefine.DEF_OK;
+                        iErrCode = DEF_E_ID_OK;
                     }
                     break;
                 // After a master alignment change, the settings are saved and the step returns
                 // DEF_E_ID_MCM_CHG_STOP even on success, deliberately halting the sequence.
                 // Without the change it is a no-op.
-                case GlobalDefine.CMD_SEQ_ID_WRITE_MCM_SAV:
+                case CMD_ID_WRITE_MCM_SAV:
                     if (g_stCmdCntrok.bMasterChgFlg == true)
                     {
                         iErrCode = iCmdWriteSAV(wk_InpBuf, ref wk_OutBuf);
-                        if (iErrCode == GlobalDefine.DEF_OK)
+                        if (iErrCode == DEF_E_ID_OK)
                         {
-                            iErrCode = GlobalDefine.DEF_E_ID_MCM_CHG_STOP;
+                            iErrCode = DEF_E_ID_MCM_CHG_STOP;
                         }
                     }
                     else
                     {
-                        iErrCode = GlobalDefine.DEF_OK;
+                        iErrCode = DEF_E_ID_OK;
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_MCV:
+                case CMD_ID_WRITE_MCV:
                     iErrCode = iCmdWriteMCV(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_DPT:
+                case CMD_ID_WRITE_DPT:
                     iErrCode = iCmdWriteDPT(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_CMM:
+                case CMD_ID_WRITE_CMM:
                     iErrCode = iCmdWriteCMM(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_CMS:
+                case CMD_ID_WRITE_CMS:
                     iErrCode = iCmdWriteCMS(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_CMV:
+                case CMD_ID_WRITE_CMV:
                     iErrCode = iCmdWriteCMV(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_HDR:
+                case CMD_ID_WRITE_HDR:
                     iErrCode = iCmdWriteHDR(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_SEP:
+                case CMD_ID_WRITE_SEP:
                     iErrCode = iCmdWriteSEP(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_NIP:
+                case CMD_ID_WRITE_NIP:
                     iErrCode = iCmdWriteNIP(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_NGW:
+                case CMD_ID_WRITE_NGW:
                     iErrCode = iCmdWriteNGW(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_NSM:
+                case CMD_ID_WRITE_NSM:
                     iErrCode = iCmdWriteNSM(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_NPC:
+                case CMD_ID_WRITE_NPC:
                     iErrCode = iCmdWriteNPC(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_NPN:
+                case CMD_ID_WRITE_NPN:
                     iErrCode = iCmdWriteNPN(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_NDT:
+                case CMD_ID_WRITE_NDT:
                     iErrCode = iCmdWriteNDT(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_CRP:
+                case CMD_ID_WRITE_CRP:
                     iErrCode = iCmdWriteCRP(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_CRP_ON:
+                case CMD_ID_WRITE_CRP_ON:
                     iErrCode = iCmdWriteCRP_ON(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_CRP_BAK:
+                case CMD_ID_WRITE_CRP_BAK:
                     iErrCode = iCmdWriteCRP_BAK(wk_InpBuf, ref wk_OutBuf);
                     break;
-                case GlobalDefine.CMD_SEQ_ID_WRITE_SAV:
+                case CMD_ID_WRITE_SAV:
                     iErrCode = iCmdWriteSAV(wk_InpBuf, ref wk_OutBuf);
                     break;
                 // Saves but ignores the result, so the sequence continues even if the save fails.
-                case GlobalDefine.CMD_SEQ_ID_WRITE_SAV2:
+                case CMD_ID_WRITE_SAV_RESNO:
                     iErrCode = iCmdWriteSAV(wk_InpBuf, ref wk_OutBuf);
-                    iErrCode = GlobalDefine.DEF_OK;
+                    iErrCode = DEF_E_ID_OK;
                     break;
 
                 //--Verify
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_CTR:
+                case CMD_ID_VERIFY_CTR:
                     iErrCode = iCmdReadCTR(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyCTR(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_MOD:
+                case CMD_ID_VERIFY_MOD:
                     iErrCode = iCmdReadMOD(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyMOD(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_IPR:
+                case CMD_ID_VERIFY_IPR:
                     iErrCode = iCmdReadIPR(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyIPR(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_OPR:
+                case CMD_ID_VERIFY_OPR:
                     iErrCode = iCmdReadOPR(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyOPR(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_OPD:
+                case CMD_ID_VERIFY_OPD:
                     iErrCode = iCmdReadOPD(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyOPD(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_ADD:
+                case CMD_ID_VERIFY_ADD:
                     iErrCode = iCmdReadADD(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyADD(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_PSS:
+                case CMD_ID_VERIFY_PSS:
                     iErrCode = iCmdReadPSS(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_MCM:
+                case CMD_ID_VERIFY_MCM:
                     iErrCode = iCmdReadMCM(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyMCM(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_MCV:
+                case CMD_ID_VERIFY_MCV:
                     iErrCode = iCmdReadMCV(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_DPT:
+                case CMD_ID_VERIFY_DPT:
                     iErrCode = iCmdReadDPT(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_CMM:
+                case CMD_ID_VERIFY_CMM:
                     iErrCode = iCmdReadCMM(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyCMM(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_CMS:
+                case CMD_ID_VERIFY_CMS:
                     iErrCode = iCmdReadCMS(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyCMS(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_CMV:
+                case CMD_ID_VERIFY_CMV:
                     iErrCode = iCmdReadCMV(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_HDR:
+                case CMD_ID_VERIFY_HDR:
                     iErrCode = iCmdReadHDR(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyHDR(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_SEP:
+                case CMD_ID_VERIFY_SEP:
                     iErrCode = iCmdReadSEP(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifySEP(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_NIP:
+                case CMD_ID_VERIFY_NIP:
                     iErrCode = iCmdReadNIP(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyNIP(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_NGW:
+                case CMD_ID_VERIFY_NGW:
                     iErrCode = iCmdReadNGW(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyNGW(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_NSM:
+                case CMD_ID_VERIFY_NSM:
                     iErrCode = iCmdReadNSM(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyNSM(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_NPC:
+                case CMD_ID_VERIFY_NPC:
                     iErrCode = iCmdReadNPC(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyNPC(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_NPN:
+                case CMD_ID_VERIFY_NPN:
                     iErrCode = iCmdReadNPN(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyNPN(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_NDT:
+                case CMD_ID_VERIFY_NDT:
                     iErrCode = iCmdReadNDT(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyNDT(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
-                case GlobalDefine.CMD_SEQ_ID_VERIFY_CRP:
+                case CMD_ID_VERIFY_CRP:
                     iErrCode = iCmdReadCRP(wk_InpBuf, ref wk_OutBuf);
-                    if (GlobalDefine.DEF_OK == iErrCode)
+                    if (DEF_E_ID_OK == iErrCode)
                     {
                         iErrCode = iCmdVerifyCRP(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
                 default:
-                    iErrCode = GlobalDefine.DEF_E_ID_IRREG;
+                    iErrCode = DEF_E_ID_IRREG;
                     break;
             }
 

@@ -1,4 +1,6 @@
 using System.ComponentModel;
+using System.Configuration;
+using System.Globalization;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -380,6 +382,9 @@ namespace MG80ParameterTransferTool
             public string mac_adr_4byte;    //16進数2桁
             public string mac_adr_5byte;    //16進数2桁
             public string mac_adr_6byte;    //16進数2桁
+            public string strIpadr;         //IPアドレス
+            public string strSubnet;        //サブネットマスク
+            public string strGateway;       //デフォルトゲートウェイ
         }
 
         public  class stM80Protocol
@@ -388,6 +393,7 @@ namespace MG80ParameterTransferTool
             /// 0 is TCP and 1 is UDP, matching ePROTCOL_TCP and ePROTCOL_UDP.
             /// </summary>
             public int PCOMME_Protcol;          //PC通信に使うプロトコル(0=TCP,1=UDP)
+            public string PTL;                  //プロトコル(NPC)
         }
 
         public class stM80Port
@@ -399,12 +405,14 @@ namespace MG80ParameterTransferTool
             public string TCPMNTP_DataPort;     //TCP方式の測定データ送出ポート(tcpm,UDP方式と排他)
             public string UDPMNTR_DataPort;     //UDP方式の測定データ送出ポート(udpr)
             public string TCLCM_CommandPort;    //TELNET/TCPでのコマンド制御ポート(tcpc)
+            public string PORT;                 //データ送出ポート(NPN)
         }
 
         public class stM80Regionalsetting
         {
             public int    RGSTNG_Region;        //リージョン設定
             public int    RGSTNG_NewOrigin;     //新原点機能
+            public string Region;               //リージョン(CTR)
         }
 
         public class stM80MasterAlignment
@@ -417,6 +425,7 @@ namespace MG80ParameterTransferTool
             public string MSTRAL_Condition;     //原点設定方式
             public ulong  MSTRAL_PresetVal;     //目標値
             public ulong  MSTRAL_Offset;        //オフセット
+            public string Master;               //マスターアライメント(MCM)
  
         }
 
@@ -427,6 +436,8 @@ namespace MG80ParameterTransferTool
             public int    OUTCRL_Dot;           //小数点出力
             public string OUTCRL_Delimiter;     //データ間区切り文字
             public string OUTCRL_Termination;   //データ終端記号
+            public string Output;               //出力モード(NDT)
+            public string Control;              //ウェイト時間(NDT)
         }        
 
         public class stM80Datatype
@@ -435,22 +446,26 @@ namespace MG80ParameterTransferTool
             public int    DATATP_Unit;          //単位
             public int    DATATP_Resolution;    //分解能
             public int    DATATP_Kenjyutsu;     //検術桁数
+            public string Datatype;             //ヘッダ(HDR)
         }
 
         public class stM80Datadelimiter
         {
             public int    DATDLT_EndData;       //データ末尾区切り文字
+            public string Datadel;              //区切り文字(SEP)
         }
 
         public class stM80ResponseSetting
         {
             public int    RESPST_Alarm;         //アラーム出力設定
             public string RESPST_TimingDelay;   //測定タイミング遅れ設定
+            public string RES;                  //状態レスポンス(CRP)
         }        
         
         public class stM80MachineInfo
         {
             public string mach_sn;              //装置シリアルNo
+            public string MAC;                  //MACアドレス(NMC)
         }
 
         public class stM80Version
@@ -467,6 +482,7 @@ namespace MG80ParameterTransferTool
         public class stM80OperationMode
         {    
             public int  DNON_LightMode;         //光表示          
+            public string MODE;                 //動作モード(MOD)
         }
 
         //コマンド送受信結果
@@ -531,23 +547,170 @@ namespace MG80ParameterTransferTool
         private const int TCP_DAT_PORT = 49154;
 
         /// <summary>
-        /// State of the running command sequence. nSeqIndex steps from the start up to
-        /// nSeqIndexMax, and nSeqKind uses the CMD_SEQ_KIND values.
+        /// State of the running command sequence. iCmdSeqStep steps from the start up to
+        /// iCmdSeqStepMax, and iCmdSeqKind uses the CMD_SEQ_KIND values.
         /// </summary>
         private class CmdSeqStruct
         {
             public stCmdBuff stBuffSeq;              //入力データ
 
-            public int nSeqKind;                     //処理種別
-            public int nCmdId;                       //コマンドID
-            public int nSeqIndexMax;                 //処理配列数
-            public int nSeqIndex;                    //処理配列NO
+            public int iCmdSeqKind;                  //処理種別
+            public int iCmdSeqId;                    //コマンドID
+            public int iCmdSeqStepMax;               //処理配列数
+            public int iCmdSeqStep;                  //処理配列NO
+            public int iCmdSeqResult;                //処理結果
+            public int iCmdSeqVal1;                  //軸NO
+            public int iCmdSeqVal2;                  //コンパレータNO
+            public int iCmdSeqVal3;                  //予備
+            public int iCmdSeqVal4;                  //予備
+            public bool bWaitFlg;                    //処理中
+            public bool bMasterChgFlg;               //マスターアライメント変更あり
+            public bool bWriteMACFlg;                //MACアドレス書込み
         }
         /// <summary>
         /// Only one sequence exists at a time, so read, write and verify cannot run concurrently
         /// through it.
         /// </summary>
-        private CmdSeqStruct g_stCmdCntrok;
+        private CmdSeqStruct g_stCmdCntrok = new CmdSeqStruct();
+
+        //接続先IPアドレス(App.config UnitIPAddress)
+        private string strCmdIpAdr = ConfigurationManager.AppSettings["UnitIPAddress"] ?? TCP_CMD_IP_ADR;
+        private TcpClient objSck;
+        private NetworkStream objStm;
+        private byte[] bySendData = new byte[64];               //送信バッファ
+        private byte[] byRecvData = new byte[64];               //受信バッファ
+        private CultureInfo ci = CultureInfo.InvariantCulture;  //数値の書式(小数点'.')
+        private bool bConnectFlg;
+        private delegate void btnConnectDelegate(bool bFlg);
+        private string MyIpAdr;
+
+        //ファイル
+        private string AppPath;
+        private string LogFileName;
+        private string ParamFileName;
+        private string strXMLFileName;
+
+        //進捗表示
+        private Form2 form2Instance;
+
+        //測定器構成(CFG)
+        private int g_iUnitNum;
+        private int g_iAxisNum;
+
+        //コマンドシーケンス {コマンドID, 軸NO, コンパレータNO, 予備, 予備}
+        private int[,] tbl_CmdSeqRead;
+        private int[,] tbl_CmdSeqWrite;
+        private int[,] tbl_CmdSeqVerify;
+
+        //軸毎の設定
+        private struct stM80Preset
+        {
+            public long PresetVal;              //プリセット値
+        }
+
+        private struct stM80RefPoint
+        {
+            public long RefPointVal;            //基準点
+        }
+
+        private struct stM80MPreset
+        {
+            public long MPresetVal;             //マスタプリセット値
+            public long MOffsetVal;             //オフセット
+        }
+
+        private struct stM80OutDat
+        {
+            public string strOutDat;            //出力データ
+        }
+
+        private struct stM80CompMde
+        {
+            public string strKumi;              //コンパレータ組数
+            public string strDan;               //段モード
+            public string strTarget;            //演算対象
+        }
+
+        private struct stM80Outresol
+        {
+            public string strPOL;               //出力極性
+            public string strResol;             //出力分解能
+        }
+
+        private struct stM80Inpuresol
+        {
+            public string strResol;             //入力分解能
+        }
+
+        private struct stM80AxisAdd
+        {
+            public string strMainSign;          //メイン軸符号
+            public string strMainAxis;          //メイン軸
+            public string strSubSign;           //差軸符号
+            public string strSubAxis;           //差軸
+        }
+
+        private stM80Preset[] g_stParamPreset = new stM80Preset[DEF_AXIS_MAX];
+        private stM80Preset[] g_stWorksPreset = new stM80Preset[DEF_AXIS_MAX];
+
+        private stM80RefPoint[] g_stParamRefPoint = new stM80RefPoint[DEF_AXIS_MAX];
+        private stM80RefPoint[] g_stWorksRefPoint = new stM80RefPoint[DEF_AXIS_MAX];
+
+        private stM80MPreset[] g_stParamMPreset = new stM80MPreset[DEF_AXIS_MAX];
+        private stM80MPreset[] g_stWorksMPreset = new stM80MPreset[DEF_AXIS_MAX];
+
+        private stM80OutDat[] g_stParamOutDat = new stM80OutDat[DEF_AXIS_MAX];
+        private stM80OutDat[] g_stWorksOutDat = new stM80OutDat[DEF_AXIS_MAX];
+
+        private stM80CompMde[] g_stParamCompMde = new stM80CompMde[DEF_AXIS_MAX];
+        private stM80CompMde[] g_stWorksCompMde = new stM80CompMde[DEF_AXIS_MAX];
+
+        private stM80Outresol[] g_stParamOutresol = new stM80Outresol[DEF_AXIS_MAX];
+        private stM80Outresol[] g_stWorksOutresol = new stM80Outresol[DEF_AXIS_MAX];
+
+        private stM80Inpuresol[] g_stParamInpuresol = new stM80Inpuresol[DEF_AXIS_MAX];
+        private stM80Inpuresol[] g_stWorksInpuresol = new stM80Inpuresol[DEF_AXIS_MAX];
+
+        private stM80AxisAdd[] g_stParamAxisAdd = new stM80AxisAdd[DEF_AXIS_MAX];
+        private stM80AxisAdd[] g_stWorksAxisAdd = new stM80AxisAdd[DEF_AXIS_MAX];
+
+        //コンパレータ値 [軸NO, コンパレータNO]
+        private long[,] g_ParamCompVal = new long[DEF_AXIS_MAX, DEF_COMP_MAX];
+        private long[,] g_WorksCompVal = new long[DEF_AXIS_MAX, DEF_COMP_MAX];
+
+        //軸コード(コマンドの[]内) 軸NO 0-15
+        private static readonly string[] strAxisLabelAscii = {
+            "00A", "00B", "00C", "00D", "01A", "01B", "01C", "01D",
+            "02A", "02B", "02C", "02D", "03A", "03B", "03C", "03D"
+        };
+
+        //コンパレータコード(CMVの組2桁+段2桁) [段モード eCOMP_Dan][コンパレータNO 0-31]
+        private static readonly string[][] strCmpKumiDanAscii = {
+            new string[] {    //eCOMP_Dan2
+                "0101", "0102", "0201", "0202", "0301", "0302", "0401", "0402",
+                "0501", "0502", "0601", "0602", "0701", "0702", "0801", "0802",
+                "0901", "0902", "1001", "1002", "1101", "1102", "1201", "1202",
+                "1301", "1302", "1401", "1402", "1501", "1502", "1601", "1602"
+            },
+            new string[] {    //eCOMP_Dan4
+                "0101", "0102", "0103", "0104", "0201", "0202", "0203", "0204",
+                "0301", "0302", "0303", "0304", "0401", "0402", "0403", "0404",
+                "0501", "0502", "0503", "0504", "0601", "0602", "0603", "0604",
+                "0701", "0702", "0703", "0704", "0801", "0802", "0803", "0804"
+            },
+            new string[] {    //eCOMP_Dan8
+                "0101", "0102", "0103", "0104", "0105", "0106", "0107", "0108",
+                "0201", "0202", "0203", "0204", "0205", "0206", "0207", "0208",
+                "0301", "0302", "0303", "0304", "0305", "0306", "0307", "0308",
+                "0401", "0402", "0403", "0404", "0405", "0406", "0407", "0408"
+            },
+            new string[] {    //eCOMP_Dan16
+                "0101", "0102", "0103", "0104", "0105", "0106", "0107", "0108",
+                "0109", "0110", "0111", "0112", "0113", "0114", "0115", "0116",
+                "0201", "0202", "0203", "0204", "0205", "0206", "0207", "0208",
+                "0209", "0210", "0211", "0212", "0213", "0214", "0215", "0216"
+            }
+        };
 
         //Form部品関係
         #region ControlVars
