@@ -30,6 +30,11 @@ namespace MG80ParameterTransferTool.Tests
             return typeof(Form1).GetMethod(strName, Flags).Invoke(Form, args);
         }
 
+        public void Click(string strHandler)
+        {
+            Call(strHandler, null, EventArgs.Empty);
+        }
+
         public string Log
         {
             get { return string.Join("", ((ListBox)this["lstLog"]).Items.Cast<object>()); }
