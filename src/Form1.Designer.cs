@@ -196,7 +196,6 @@ namespace MG80ParameterTransferTool
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.lstLog.FormattingEnabled = true;
-            this.lstLog.HorizontalScrollbar = true;
             this.lstLog.ItemHeight = 13;
             this.lstLog.Location = new System.Drawing.Point(12, 202);
             this.lstLog.Name = "lstLog";

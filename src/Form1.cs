@@ -598,9 +598,52 @@ namespace MG80ParameterTransferTool
         private int g_iAxisNum;
 
         //コマンドシーケンス {コマンドID, 軸NO, コンパレータNO, 予備, 予備}
-        private int[,] tbl_CmdSeqRead;
+        //読込み(MG80->PC)
+        private int[,] tbl_CmdSeqRead = MakeCmdSeqTable(
+            new int[] { CMD_ID_READ_CFG, CMD_ID_READ_CTR2, CMD_ID_READ_MOD, CMD_ID_READ_MCM },
+            new int[] { CMD_ID_READ_IPR, CMD_ID_READ_OPR, CMD_ID_READ_OPD, CMD_ID_READ_ADD, CMD_ID_READ_PSS,
+                        CMD_ID_READ_MCV, CMD_ID_READ_DPT, CMD_ID_READ_CMM, CMD_ID_READ_CMS },
+            CMD_ID_READ_CMV,
+            new int[] { CMD_ID_READ_HDR, CMD_ID_READ_SEP, CMD_ID_READ_NIP, CMD_ID_READ_NGW, CMD_ID_READ_NSM,
+                        CMD_ID_READ_NPC, CMD_ID_READ_NPN, CMD_ID_READ_NDT, CMD_ID_READ_CRP, CMD_ID_READ_NMC,
+                        CMD_ID_NON });
         private int[,] tbl_CmdSeqWrite;
         private int[,] tbl_CmdSeqVerify;
+
+        /// <summary>
+        /// Builds a command sequence table: the head rows, then for each axis 0 to 15 its rows and
+        /// one a_iCmvId row for each comparator slot 0 to 31 (after the axis rows, as the CMV
+        /// commands need that axis's step mode), then the tail rows.
+        /// </summary>
+        private static int[,] MakeCmdSeqTable(int[] a_iHead, int[] a_iAxis, int a_iCmvId, int[] a_iTail)
+        {
+            int[,] tbl = new int[a_iHead.Length + DEF_AXIS_MAX * (a_iAxis.Length + DEF_COMP_MAX) + a_iTail.Length, 5];
+            int iRow = 0;
+
+            foreach (int iId in a_iHead)
+            {
+                tbl[iRow++, 0] = iId;
+            }
+            for (int i = 0; i < DEF_AXIS_MAX; i++)
+            {
+                foreach (int iId in a_iAxis)
+                {
+                    tbl[iRow, 0] = iId;
+                    tbl[iRow++, 1] = i;
+                }
+                for (int j = 0; j < DEF_COMP_MAX; j++)
+                {
+                    tbl[iRow, 0] = a_iCmvId;
+                    tbl[iRow, 1] = i;
+                    tbl[iRow++, 2] = j;
+                }
+            }
+            foreach (int iId in a_iTail)
+            {
+                tbl[iRow++, 0] = iId;
+            }
+            return tbl;
+        }
 
         //軸毎の設定
         private struct stM80Preset

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -33,6 +34,26 @@ namespace MG80ParameterTransferTool.Tests
         public void Click(string strHandler)
         {
             Call(strHandler, null, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Runs a command table on the background worker's own loop, set up as the Read, Write
+        /// and Verify buttons set it up, and returns the sequence result.
+        /// </summary>
+        public int Run(string strTable, int iKind)
+        {
+            object seq = this["g_stCmdCntrok"];
+            Action<string, object> set = (n, v) => seq.GetType().GetField(n).SetValue(seq, v);
+            this["form2Instance"] = new Form2();
+            set("iCmdSeqStep", 0);
+            set("iCmdSeqStepMax", ((int[,])this[strTable]).GetLength(0));
+            set("iCmdSeqKind", iKind);
+            set("iCmdSeqResult", 1);
+            set("bWaitFlg", true);
+            set("bMasterChgFlg", false);
+            Call("backgroundWorker1_DoWork", null, new DoWorkEventArgs(100));
+            ((Form)this["form2Instance"]).Close();
+            return (int)seq.GetType().GetField("iCmdSeqResult").GetValue(seq);
         }
 
         public string Log
