@@ -1071,9 +1071,7 @@ public partial class Form1 : Form
                 || ("-" == g_stWorksAxisAdd[iUinIdx].strSubSign))
             {
                 iSignb = ("+" == g_stWorksAxisAdd[iUinIdx].strSubSign) ? 0 : 1;
-                // The sub-axis text is parsed as hexadecimal, while the read side stores it as a
-                // decimal table position; the two agree only for values below 10.
-                iAddrb = Convert.ToInt32(g_stWorksAxisAdd[iUinIdx].strSubAxis, 16);
+                iAddrb = Convert.ToInt32(g_stWorksAxisAdd[iUinIdx].strSubAxis);
             }
             Array.Clear(bySendData, 0, bySendData.Length);
             iSendLen = MakeSetCmdADD(iSigna, iAddr, iSignb, iAddrb, ref bySendData);

@@ -607,7 +607,16 @@ namespace MG80ParameterTransferTool
             new int[] { CMD_ID_READ_HDR, CMD_ID_READ_SEP, CMD_ID_READ_NIP, CMD_ID_READ_NGW, CMD_ID_READ_NSM,
                         CMD_ID_READ_NPC, CMD_ID_READ_NPN, CMD_ID_READ_NDT, CMD_ID_READ_CRP, CMD_ID_READ_NMC,
                         CMD_ID_NON });
-        private int[,] tbl_CmdSeqWrite;
+        //書込み(PC->MG80) 先にMG80のリージョン,マスターアライメント,レスポンスを読む
+        private int[,] tbl_CmdSeqWrite = MakeCmdSeqTable(
+            new int[] { CMD_ID_READ_CTR2, CMD_ID_READ_MCM, CMD_ID_READ_CRP, CMD_ID_WRITE_MOD_0, CMD_ID_WRITE_CRP_ON,
+                        CMD_ID_WRITE_CTR2, CMD_ID_WRITE_MCM2, CMD_ID_WRITE_MCM_SAV },
+            new int[] { CMD_ID_WRITE_IPR, CMD_ID_WRITE_OPR, CMD_ID_WRITE_OPD, CMD_ID_WRITE_ADD, CMD_ID_WRITE_PSS,
+                        CMD_ID_WRITE_MCV, CMD_ID_WRITE_DPT, CMD_ID_WRITE_CMM, CMD_ID_WRITE_CMS },
+            CMD_ID_WRITE_CMV,
+            new int[] { CMD_ID_WRITE_HDR, CMD_ID_WRITE_SEP, CMD_ID_WRITE_NDT, CMD_ID_WRITE_CRP, CMD_ID_WRITE_NIP,
+                        CMD_ID_WRITE_NGW, CMD_ID_WRITE_NSM, CMD_ID_WRITE_NPC, CMD_ID_WRITE_NPN, CMD_ID_WRITE_SAV,
+                        CMD_ID_WRITE_MOD_1, CMD_ID_NON });
         private int[,] tbl_CmdSeqVerify;
 
         /// <summary>

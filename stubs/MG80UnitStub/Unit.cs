@@ -9,6 +9,7 @@
 // Usage: mono MG80UnitStub.exe [MAC address, 00:03:44:89:02:AE by default]
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -22,6 +23,9 @@ namespace MG80UnitStub
 
         /// <summary>Parameter store: the command text before "?" or "=", and its value.</summary>
         public readonly Dictionary<string, string> Store = new Dictionary<string, string>();
+
+        /// <summary>Where each exchange is printed (the console when run as a program).</summary>
+        public TextWriter Trace = TextWriter.Null;
 
         private TcpListener listener;
 
@@ -130,7 +134,7 @@ namespace MG80UnitStub
                     {
                         string strCmd = Encoding.ASCII.GetString(byBuf, 0, iLen);
                         string strRes = Answer(strCmd);
-                        Console.WriteLine(strCmd + " -> " + strRes);
+                        Trace.WriteLine(strCmd + " -> " + strRes);
                         byte[] byRes = Encoding.ASCII.GetBytes(strRes);
                         stm.Write(byRes, 0, byRes.Length);
                     }
@@ -150,6 +154,7 @@ namespace MG80UnitStub
         public static void Main(string[] args)
         {
             Unit unit = new Unit(args.Length > 0 ? args[0] : "00:03:44:89:02:AE");
+            unit.Trace = Console.Out;
             unit.Start();
             Console.WriteLine("MG80 unit stand-in on 127.0.0.1:" + Port + ", MAC " + unit.Store["NMC"]);
             Thread.Sleep(Timeout.Infinite);

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
 
 namespace MG80ParameterTransferTool.Tests
 {
@@ -54,6 +55,42 @@ namespace MG80ParameterTransferTool.Tests
             Call("backgroundWorker1_DoWork", null, new DoWorkEventArgs(100));
             ((Form)this["form2Instance"]).Close();
             return (int)seq.GetType().GetField("iCmdSeqResult").GetValue(seq);
+        }
+
+        /// <summary>
+        /// Loads and checks a parameter file as the Write and Verify buttons do; 0 when accepted.
+        /// </summary>
+        public int Open(string strFile)
+        {
+            this["ParamFileName"] = strFile;
+            Call("vSetDefaultWorks");
+            int iRtn = (int)Call("iReadParamFile");
+            return iRtn != 0 ? iRtn : (int)Call("iChkParamFile");
+        }
+
+        /// <summary>
+        /// A parameter file of the program's defaults, saved by iSaveParamFile, that the unit
+        /// stand-in as it starts matches; edit changes it before it is saved again.
+        /// </summary>
+        public static string MakeFile(string strMac, Action<XElement> edit)
+        {
+            string strFile = System.IO.Path.GetTempFileName();
+            using (var tool = new Tool())
+            {
+                tool["ParamFileName"] = strFile;
+                tool.Call("iSaveParamFile");
+            }
+            XDocument doc = XDocument.Load(strFile);
+            doc.Root.Element("Other").Element("Region").Value = "1";
+            doc.Root.Element("Other").Element("DataType").Value = "1";
+            doc.Root.Element("DeviceInformation").Element("MACaddress").Value = strMac;
+            foreach (XElement comp in doc.Root.Descendants("CompVal"))
+            {
+                comp.Value = "0";
+            }
+            edit(doc.Root);
+            doc.Save(strFile);
+            return strFile;
         }
 
         public string Log
