@@ -1011,6 +1011,7 @@ namespace MG80ParameterTransferTool
                     iErrCode = iCmdReadPSS(wk_InpBuf, ref wk_OutBuf);
                     if (DEF_E_ID_OK == iErrCode)
                     {
+                        iErrCode = iCmdVerifyPSS(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
                 case CMD_ID_VERIFY_MCM:
@@ -1024,12 +1025,14 @@ namespace MG80ParameterTransferTool
                     iErrCode = iCmdReadMCV(wk_InpBuf, ref wk_OutBuf);
                     if (DEF_E_ID_OK == iErrCode)
                     {
+                        iErrCode = iCmdVerifyMCV(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
                 case CMD_ID_VERIFY_DPT:
                     iErrCode = iCmdReadDPT(wk_InpBuf, ref wk_OutBuf);
                     if (DEF_E_ID_OK == iErrCode)
                     {
+                        iErrCode = iCmdVerifyDPT(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
                 case CMD_ID_VERIFY_CMM:
@@ -1050,6 +1053,7 @@ namespace MG80ParameterTransferTool
                     iErrCode = iCmdReadCMV(wk_InpBuf, ref wk_OutBuf);
                     if (DEF_E_ID_OK == iErrCode)
                     {
+                        iErrCode = iCmdVerifyCMV(wk_InpBuf, ref wk_OutBuf);
                     }
                     break;
                 case CMD_ID_VERIFY_HDR:

@@ -617,7 +617,15 @@ namespace MG80ParameterTransferTool
             new int[] { CMD_ID_WRITE_HDR, CMD_ID_WRITE_SEP, CMD_ID_WRITE_NDT, CMD_ID_WRITE_CRP, CMD_ID_WRITE_NIP,
                         CMD_ID_WRITE_NGW, CMD_ID_WRITE_NSM, CMD_ID_WRITE_NPC, CMD_ID_WRITE_NPN, CMD_ID_WRITE_SAV,
                         CMD_ID_WRITE_MOD_1, CMD_ID_NON });
-        private int[,] tbl_CmdSeqVerify;
+        //照合(MG80<->ファイル) レスポンスをONにして照合し、MG80の値に戻す
+        private int[,] tbl_CmdSeqVerify = MakeCmdSeqTable(
+            new int[] { CMD_ID_READ_CRP, CMD_ID_WRITE_CRP_ON, CMD_ID_VERIFY_CTR, CMD_ID_VERIFY_MCM },
+            new int[] { CMD_ID_VERIFY_IPR, CMD_ID_VERIFY_OPR, CMD_ID_VERIFY_OPD, CMD_ID_VERIFY_ADD, CMD_ID_VERIFY_PSS,
+                        CMD_ID_VERIFY_MCV, CMD_ID_VERIFY_DPT, CMD_ID_VERIFY_CMM, CMD_ID_VERIFY_CMS },
+            CMD_ID_VERIFY_CMV,
+            new int[] { CMD_ID_VERIFY_HDR, CMD_ID_VERIFY_SEP, CMD_ID_VERIFY_NDT, CMD_ID_VERIFY_NIP, CMD_ID_VERIFY_NGW,
+                        CMD_ID_VERIFY_NSM, CMD_ID_VERIFY_NPC, CMD_ID_VERIFY_NPN, CMD_ID_WRITE_CRP_BAK, CMD_ID_VERIFY_CRP,
+                        CMD_ID_NON });
 
         /// <summary>
         /// Builds a command sequence table: the head rows, then for each axis 0 to 15 its rows and
