@@ -28,9 +28,9 @@ public partial class Form1 : Form
         private int MakeSetCmdNDT(int a_iSendMode, int a_iWaitTime, ref byte[] byOutBuf)
         {
             int iSendLen;
-            // The mode argument is not used; the prefix always carries mode 0 and a space, and the
-            // wait digits follow, so a wait of 120 gives "NDT=0 120".
-            byte[] byCmdSend = System.Text.Encoding.ASCII.GetBytes("NDT=0 ");
+            // The prefix carries the mode digit and a space, and the wait digits follow, so mode 1
+            // with a wait of 120 gives "NDT=1 120".
+            byte[] byCmdSend = System.Text.Encoding.ASCII.GetBytes("NDT=" + a_iSendMode.ToString() + " ");
 
             Array.Copy(byCmdSend, 0, byOutBuf, 0, byCmdSend.Length);
             iSendLen = byCmdSend.Length;

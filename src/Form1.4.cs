@@ -221,9 +221,7 @@ namespace MG80ParameterTransferTool
             wk_Control = Convert.ToInt32(g_stWorksOutputControl.Control);
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            // The first argument is fixed at 0 and only the control value comes from the work
-            // settings.
-            iSendDataSize = MakeSetCmdNDT(0, wk_Control, ref bySendData);
+            iSendDataSize = MakeSetCmdNDT(wk_outputData, wk_Control, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }

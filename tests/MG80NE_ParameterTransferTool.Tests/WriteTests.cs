@@ -22,6 +22,7 @@ namespace MG80ParameterTransferTool.Tests
                 root.Element("Axis5").Element("SubAxis").Value = "12";
                 root.Element("Axis6").Element("DanMode").Value = "2";
                 root.Element("Axis6").Element("KumiNo11").Element("CompVal").Value = "-31416";
+                root.Element("Other").Element("Output").Value = "1";
                 root.Element("Other").Element("Control").Value = "250";
             });
             string strBack = Path.GetTempFileName();
