@@ -41,31 +41,24 @@ namespace MG80ParameterTransferTool.Tests
             File.Delete(strFile);
         }
 
-        [Fact]
-        public void UnitThatDiffersInPresetOrComparatorValueFails()
+        [Theory]
+        [InlineData("PSS[00B]", "0.0001", "Verify Error![PresetVal::Val::Axis=00B,1,0]")]
+        [InlineData("MCV[00A]", "-0.5000", "Verify Error![MasterPresetVal::Val::Axis=00A,-5000,0]")]
+        [InlineData("DPT[00A]", "0.0300", "Verify Error![RefPoint::Val::Axis=00A,300,0]")]
+        [InlineData("CMV[00A]0102", "0.0025", "Verify Error![Comp::Val::Axis=00A,kumidan=0102,25,0]")]
+        public void UnitThatDiffersInAnAxisValueFails(string strKey, string strUnitVal, string strError)
         {
             string strFile = Tool.MakeFile(Mac, root => { });
             using (var unit = new Unit(Mac))
             using (var tool = new Tool())
             {
                 unit.Start();
-                unit.Store["PSS[00B]"] = "0.0001";
+                unit.Store[strKey] = strUnitVal;
                 tool.Click("btnConnect_Click");
                 Assert.Equal(0, tool.Open(strFile));
 
                 Assert.Equal(-101, tool.Run("tbl_CmdSeqVerify", 2));
-                Assert.Contains("Verify Error![PresetVal::Val::Axis=00B,1,0]", tool.Log);
-            }
-            using (var unit = new Unit(Mac))
-            using (var tool = new Tool())
-            {
-                unit.Start();
-                unit.Store["CMV[00A]0102"] = "0.0025";
-                tool.Click("btnConnect_Click");
-                Assert.Equal(0, tool.Open(strFile));
-
-                Assert.Equal(-101, tool.Run("tbl_CmdSeqVerify", 2));
-                Assert.Contains("Verify Error![Comp::Val::Axis=00A,kumidan=0102,25,0]", tool.Log);
+                Assert.Contains(strError, tool.Log);
             }
             File.Delete(strFile);
         }
