@@ -423,8 +423,8 @@ namespace MG80ParameterTransferTool
             /// </summary>
             public int    MSTRAL_Function;      //マスターアライメント機能
             public string MSTRAL_Condition;     //原点設定方式
-            public ulong  MSTRAL_PresetVal;     //目標値
-            public ulong  MSTRAL_Offset;        //オフセット
+            public long   MSTRAL_PresetVal;     //目標値
+            public long   MSTRAL_Offset;        //オフセット
             public string Master;               //マスターアライメント(MCM)
  
         }
