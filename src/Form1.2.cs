@@ -224,12 +224,9 @@ namespace MG80ParameterTransferTool
 
                 if (objSck != null)
                 {
-                    if (objSck.Connected)
-                    {
-                        objSck.Close();
-                    }
-                    // The field is nulled even when the socket was no longer connected, so a stale
-                    // client is never reused.
+                    // The socket is closed even when it was no longer connected, so its handle is
+                    // released, and the field is nulled so a stale client is never reused.
+                    objSck.Close();
                     objSck = null;
                 }
 
@@ -754,8 +751,12 @@ namespace MG80ParameterTransferTool
                         // time.
                         string strTxt = t.ToString("yyyy/MM/dd HH:mm:ss") + " " + strMsg;
 
-                        // No line break is added, so consecutive file entries run together unless
-                        // the message itself ends with one.
+                        // Most messages end with a line break; one is added to those that don't,
+                        // so that each entry stands on a line of its own.
+                        if (!strTxt.EndsWith("\r\n"))
+                        {
+                            strTxt += "\r\n";
+                        }
                         AddText(fs, strTxt);
                     }
                 }
@@ -848,7 +849,7 @@ namespace MG80ParameterTransferTool
                 g_stWorksCompMde[i].strTarget = "0";
                 for( int j=0; j < 32; j++ )
                 {
-                    g_ParamCompVal[i,j] = DEF_NDT_VAL_HI;
+                    g_WorksCompVal[i,j] = DEF_NDT_VAL_HI;
                 }
                 g_stWorksOutresol[i].strPOL = "+";
                 g_stWorksOutresol[i].strResol = "1";
