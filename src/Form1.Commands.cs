@@ -43,13 +43,13 @@ namespace MG80ParameterTransferTool
                 //Network情報の設定
                 string strSet0 = "Network";
 
-                XElement setShort = new XElement(strSet0);
-                setShort.Add(new XElement("IPaddress", g_stParamNewWork.strIpadr));
-                setShort.Add(new XElement("SubnetMask", g_stParamNewWork.strSubnet));
-                setShort.Add(new XElement("DefaultGateway", g_stParamNewWork.strGateway));
-                setShort.Add(new XElement("Protocol", g_stParamProtocol.PTL));
-                setShort.Add(new XElement("Port", g_stParamPort.PORT));
-                xmldoc.Root.Add(setShort);
+                XElement setNetwork = new XElement(strSet0);
+                setNetwork.Add(new XElement("IPaddress", g_stParamNetWork.strIpadr));
+                setNetwork.Add(new XElement("SubnetMask", g_stParamNetWork.strSubnet));
+                setNetwork.Add(new XElement("DefaultGateway", g_stParamNetWork.strGateway));
+                setNetwork.Add(new XElement("Protocol", g_stParamProtocol.PTL));
+                setNetwork.Add(new XElement("Port", g_stParamPort.PORT));
+                xmldoc.Root.Add(setNetwork);
 
                 //Axis設定情報登録
                 for (i = 0; i < 16; i++)
@@ -57,29 +57,29 @@ namespace MG80ParameterTransferTool
                     //1軸目の情報を登録
                     string strSet = "Axis" + (i + 1).ToString();
 
-                    XElement setKumi1 = new XElement(strSet);
+                    XElement setAxis = new XElement(strSet);
 
                     //プリセット値の設定
-                    setKumi1.Add(new XElement("PresetVal", g_stParamPreset[i].PresetVal));
+                    setAxis.Add(new XElement("PresetVal", g_stParamPreset[i].PresetVal));
 
                     //基準点の設定
-                    setKumi1.Add(new XElement("RefPoint", g_stParamRefPoint[i].RefPointVal));
+                    setAxis.Add(new XElement("RefPoint", g_stParamRefPoint[i].RefPointVal));
 
                     //マスタプリセット値の設定
-                    setKumi1.Add(new XElement("MasterPresetVal", g_stParamMPreset[i].MPresetVal));
+                    setAxis.Add(new XElement("MasterPresetVal", g_stParamMPreset[i].MPresetVal));
 
                     //アウトデータ値の設定
-                    setKumi1.Add(new XElement("OutData", g_stParamOutDat[i].strOutDat));
+                    setAxis.Add(new XElement("OutData", g_stParamOutDat[i].strOutDat));
 
                     //コンパレータモードの設定(組数）
                     XElement setKumino = new XElement("KumiNo", g_stParamCompMde[i].strKumi);
-                    setKumi1.Add(setKumino);
+                    setAxis.Add(setKumino);
 
                     //コンパレータモードの設定(モード）
-                    setKumi1.Add(new XElement("DanMode", g_stParamCompMde[i].strDan));
+                    setAxis.Add(new XElement("DanMode", g_stParamCompMde[i].strDan));
 
                     //コンパレータモードの設定(演算対象）
-                    setKumi1.Add(new XElement("Target", g_stParamCompMde[i].strTarget));
+                    setAxis.Add(new XElement("Target", g_stParamCompMde[i].strTarget));
 
 
                     // Thirty-two comparator values are saved for every axis under KumiNo1 to
@@ -92,27 +92,27 @@ namespace MG80ParameterTransferTool
                         XElement setComp = new XElement(strCom);
                         setComp.Add(new XElement("CompVal", g_ParamCompVal[i, j]));
 
-                        setKumi1.Add(setComp);
+                        setAxis.Add(setComp);
                     }
 
                     //出力設定（極性、出力分解能）
-                    setKumi1.Add(new XElement("OutPolarity", g_stParamOutresol[i].strPOL));
-                    setKumi1.Add(new XElement("OutputResolution", g_stParamOutresol[i].strResol));
+                    setAxis.Add(new XElement("OutPolarity", g_stParamOutresol[i].strPOL));
+                    setAxis.Add(new XElement("OutputResolution", g_stParamOutresol[i].strResol));
 
                     //入力分解能の設定
-                    setKumi1.Add(new XElement("InputResolution", g_stParamInpuresol[i].strResol));
+                    setAxis.Add(new XElement("InputResolution", g_stParamInpuresol[i].strResol));
 
                     //差計算の設定(メイン軸）
-                    setKumi1.Add(new XElement("MainSign", g_stParamAxisAdd[i].strMainSign));
+                    setAxis.Add(new XElement("MainSign", g_stParamAxisAdd[i].strMainSign));
                     // The main axis of each entry is set to its own index 0 to 15 in memory. It is
                     // not written to the file, unlike the sub axis.
                     g_stParamAxisAdd[i].strMainAxis = i.ToString();
                     
-                    setKumi1.Add(new XElement("SubSign", g_stParamAxisAdd[i].strSubSign));
-                    setKumi1.Add(new XElement("SubAxis", g_stParamAxisAdd[i].strSubAxis));
+                    setAxis.Add(new XElement("SubSign", g_stParamAxisAdd[i].strSubSign));
+                    setAxis.Add(new XElement("SubAxis", g_stParamAxisAdd[i].strSubAxis));
 
 
-                    xmldoc.Root.Add(setKumi1);
+                    xmldoc.Root.Add(setAxis);
                 }
 
                 //その他情報の登録
@@ -183,7 +183,7 @@ namespace MG80ParameterTransferTool
 
                 /*****   Network 情報   *****/
                 //ＩＰアドレス-ドットで分割
-                string[] achkstrIP_1 = g_stWorksNewWork.strIpadr.Split('.');
+                string[] achkstrIP_1 = g_stWorksNetWork.strIpadr.Split('.');
                 int chkip = 0;
 
                 // Each part is only checked to be 0 to 255. The number of parts is not checked. An
@@ -205,7 +205,7 @@ namespace MG80ParameterTransferTool
                 }
 
                 //サブネットマスク-ドットで分割
-                string[] achkstrIP_2 = g_stWorksNewWork.strSubnet.Split('.');
+                string[] achkstrIP_2 = g_stWorksNetWork.strSubnet.Split('.');
                 int chksub = 0;
 
                 // This uses the same rule as the IP address, with codes -3 and -4.
@@ -226,7 +226,7 @@ namespace MG80ParameterTransferTool
                 }
 
                 //デフォルトゲートウェイ-ドットで分割
-                string[] achkstrIP_3 = g_stWorksNewWork.strGateway.Split('.');
+                string[] achkstrIP_3 = g_stWorksNetWork.strGateway.Split('.');
                 int chkgate = 0;
 
                 // This uses the same rule as the IP address, with codes -5 and -6.

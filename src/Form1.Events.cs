@@ -108,7 +108,7 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private void Form1_FormClosed(object sender, FormClosedEventArgs e)
         {
-            vSubDiscconect();
+            vSubDisconnect();
         }
 
         #endregion
@@ -196,7 +196,7 @@ namespace MG80ParameterTransferTool
 
                 if (DialogResult.OK == result)
                 {
-                    vSubDiscconect();
+                    vSubDisconnect();
                     Addlog(LOG_MSG_DISCONNECT);
                 }
             }
@@ -210,7 +210,7 @@ namespace MG80ParameterTransferTool
         /// Closes the stream before the socket, then nulls both so that the next Connect creates a
         /// fresh TcpClient. It also resets the buttons to the disconnected layout.
         /// </summary>
-        private void vSubDiscconect()
+        private void vSubDisconnect()
         {
             try
             {
@@ -263,17 +263,17 @@ namespace MG80ParameterTransferTool
 
                     // Step and StepMax set the progress scale. A result of 1 means success so far,
                     // and bWaitFlg keeps the worker loop running until a sequence result arrives.
-                    g_stCmdCntrok.iCmdSeqStep = 0;
+                    g_stCmdControl.iCmdSeqStep = 0;
                     // GetLength(0) is the number of rows, which is the number of command steps in
                     // the read table.
-                    g_stCmdCntrok.iCmdSeqStepMax = tbl_CmdSeqRead.GetLength(0);
-                    g_stCmdCntrok.iCmdSeqKind = 0;
-                    g_stCmdCntrok.iCmdSeqResult = 1;
-                    g_stCmdCntrok.bWaitFlg = true;
+                    g_stCmdControl.iCmdSeqStepMax = tbl_CmdSeqRead.GetLength(0);
+                    g_stCmdControl.iCmdSeqKind = 0;
+                    g_stCmdControl.iCmdSeqResult = 1;
+                    g_stCmdControl.bWaitFlg = true;
 
                     Addlog(LOG_MSG_START_READ);
 
-                    // The argument is not read by DoWork; the worker works from g_stCmdCntrok
+                    // The argument is not read by DoWork; the worker works from g_stCmdControl
                     // alone.
                     backgroundWorker1.RunWorkerAsync(100);
 
@@ -342,7 +342,7 @@ namespace MG80ParameterTransferTool
                 Addlog(LOG_MSG_OPEN_PARAMFILE_OK);
 
                 //MAC指定確認
-                if (g_stCmdCntrok.bWriteMACFlg)
+                if (g_stCmdControl.bWriteMACFlg)
                 {
                     DialogResult result = MessageBox.Show(LOG_MSG_CONFRM_WRITE_MAC, LOG_MSG_CONFRM_TITLE, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
                     if(DialogResult.OK != result)
@@ -367,14 +367,14 @@ namespace MG80ParameterTransferTool
                     grpBoxOpe.Enabled = false;
                     btnDisConnect.Enabled = false;
 
-                    g_stCmdCntrok.iCmdSeqStep = 0;
-                    g_stCmdCntrok.iCmdSeqStepMax = tbl_CmdSeqWrite.GetLength(0);
-                    g_stCmdCntrok.iCmdSeqKind = 1;
-                    g_stCmdCntrok.iCmdSeqResult = 1;
-                    g_stCmdCntrok.bWaitFlg = true;
+                    g_stCmdControl.iCmdSeqStep = 0;
+                    g_stCmdControl.iCmdSeqStepMax = tbl_CmdSeqWrite.GetLength(0);
+                    g_stCmdControl.iCmdSeqKind = 1;
+                    g_stCmdControl.iCmdSeqResult = 1;
+                    g_stCmdControl.bWaitFlg = true;
                     // Cleared at the start of every write. DEF_E_ID_MCM_CHG_STOP is reported
                     // separately when the run completes.
-                    g_stCmdCntrok.bMasterChgFlg = false;
+                    g_stCmdControl.bMasterChgFlg = false;
 
                     Addlog(LOG_MSG_START_WRITE);
 
@@ -450,11 +450,11 @@ namespace MG80ParameterTransferTool
                     // verify.
                     grpBoxOpe.Enabled = false;
 
-                    g_stCmdCntrok.iCmdSeqStep = 0;
-                    g_stCmdCntrok.iCmdSeqStepMax = tbl_CmdSeqVerify.GetLength(0);
-                    g_stCmdCntrok.iCmdSeqKind = 2;
-                    g_stCmdCntrok.iCmdSeqResult = 1;
-                    g_stCmdCntrok.bWaitFlg = true;
+                    g_stCmdControl.iCmdSeqStep = 0;
+                    g_stCmdControl.iCmdSeqStepMax = tbl_CmdSeqVerify.GetLength(0);
+                    g_stCmdControl.iCmdSeqKind = 2;
+                    g_stCmdControl.iCmdSeqResult = 1;
+                    g_stCmdControl.bWaitFlg = true;
 
                     Addlog(LOG_MSG_START_VERIFY);
                     backgroundWorker1.RunWorkerAsync(100);
@@ -474,7 +474,7 @@ namespace MG80ParameterTransferTool
         {
             // This inverts the flag on every change instead of reading Checked. The two stay in
             // step only while they start out equal, which is why Load sets Checked to false.
-            g_stCmdCntrok.bWriteMACFlg = g_stCmdCntrok.bWriteMACFlg == true ? false : true;
+            g_stCmdControl.bWriteMACFlg = g_stCmdControl.bWriteMACFlg == true ? false : true;
         }
         #endregion
 
@@ -518,7 +518,7 @@ namespace MG80ParameterTransferTool
             timer1.Enabled = false;
             if (bConnectFlg == false)
             {
-                vSubDiscconect();
+                vSubDisconnect();
                 Addlog(LOG_MSG_UDP_TIMOUT);
             }
         }
@@ -535,7 +535,7 @@ namespace MG80ParameterTransferTool
                 if (objSck.Connected)
                 {
                     objStm = objSck.GetStream();
-                    while (g_stCmdCntrok.bWaitFlg == true)
+                    while (g_stCmdControl.bWaitFlg == true)
                     {
                         int iRtn = iMG80CmdFunctions();
 
@@ -543,12 +543,12 @@ namespace MG80ParameterTransferTool
                         // value is taken as the final result and ends the loop.
                         if (iRtn!=1 && iRtn!=-1) //No reaction and reception incompleion
                         {
-                            g_stCmdCntrok.iCmdSeqResult = iRtn;
-                            g_stCmdCntrok.bWaitFlg = false;
+                            g_stCmdControl.iCmdSeqResult = iRtn;
+                            g_stCmdControl.bWaitFlg = false;
                         }
                         // For example, step 5 of 20 gives 0.25, which is reported as 25. The step
                         // can run past the maximum, so the UI side clamps the value.
-                        double dRate = (double)g_stCmdCntrok.iCmdSeqStep / (double)g_stCmdCntrok.iCmdSeqStepMax;
+                        double dRate = (double)g_stCmdControl.iCmdSeqStep / (double)g_stCmdControl.iCmdSeqStepMax;
 
                         int iSendPer = (int)(dRate * 100);
                         //進捗状況通知
@@ -561,8 +561,8 @@ namespace MG80ParameterTransferTool
                 else
                 {
                     e.Result = null;
-                    g_stCmdCntrok.iCmdSeqResult = DEF_E_ID_TCP_CONERR;
-                    g_stCmdCntrok.bWaitFlg = false;
+                    g_stCmdControl.iCmdSeqResult = DEF_E_ID_TCP_CONERR;
+                    g_stCmdControl.bWaitFlg = false;
                 }
             }
             catch
@@ -570,8 +570,8 @@ namespace MG80ParameterTransferTool
                 // An exception also disposes and drops the socket. The result is set to
                 // DEF_E_ID_IRREG, and the completion handler then disconnects fully.
                 e.Result = null;
-                g_stCmdCntrok.iCmdSeqResult = DEF_E_ID_IRREG;
-                g_stCmdCntrok.bWaitFlg = false;
+                g_stCmdControl.iCmdSeqResult = DEF_E_ID_IRREG;
+                g_stCmdControl.bWaitFlg = false;
                 if (objSck!=null)
                 {
                     objSck.Dispose();
@@ -595,7 +595,7 @@ namespace MG80ParameterTransferTool
                     // Values above 100 are shown as 100.
                     if (100 <= iPersent)
                         iPersent = 100;
-                    form2Instance.ProgresssBarVal = iPersent;
+                    form2Instance.ProgressBarVal = iPersent;
                     form2Instance.lblProgressText = iPersent.ToString()+"%";
                     break;
                 case -3:
@@ -613,20 +613,20 @@ namespace MG80ParameterTransferTool
                 // Nulling the field reopens the one-run-at-a-time check in the button handlers.
                 form2Instance = null;   //バーを開いていない
 
-                switch (g_stCmdCntrok.iCmdSeqKind)
+                switch (g_stCmdControl.iCmdSeqKind)
                 {
                     case 0://CMD_SEQ_KIND_READ
-                        if (1 == g_stCmdCntrok.iCmdSeqResult)
+                        if (1 == g_stCmdControl.iCmdSeqResult)
                         {
                             Addlog(LOG_MSG_SUCCESS_READ);
 
                             //MACアドレスを元にXMLファイル名作成
                             string[] list = g_stParamMachineInfo.MAC.Split(':');
-                            string AliasStrVal = "";
+                            string strMacAdr = "";
 
                             for (int j=0;j<list.Length;j++)
                             {
-                                AliasStrVal += list[j];
+                                strMacAdr += list[j];
                             }
 
                             //MACアドレスに日時追加
@@ -634,7 +634,7 @@ namespace MG80ParameterTransferTool
                             // The result looks like "0003448902AE_20240101_120000.xml" (the date
                             // part follows the format string). The second-level timestamp keeps
                             // repeated reads from reusing a name.
-                            strXMLFileName = AliasStrVal + "_" + t.ToString("yyyyMMdd_HHmmss") + ".xml";
+                            strXMLFileName = strMacAdr + "_" + t.ToString("yyyyMMdd_HHmmss") + ".xml";
 
                             //名前を付けて保存
                             SaveFileDialog fDialog = new SaveFileDialog();
@@ -672,12 +672,12 @@ namespace MG80ParameterTransferTool
                         }
                         break;
                     case 1://CMD_SEQ_KIND_WRITE
-                        if (1 == g_stCmdCntrok.iCmdSeqResult)
+                        if (1 == g_stCmdControl.iCmdSeqResult)
                         {
                             Addlog(LOG_MSG_SUCCESS_WRITE);
                             MessageBox.Show(LOG_MSG_FINISH_OK, LOG_MSG_FINISH_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         }
-                        else if( DEF_E_ID_MCM_CHG_STOP == g_stCmdCntrok.iCmdSeqResult)
+                        else if( DEF_E_ID_MCM_CHG_STOP == g_stCmdControl.iCmdSeqResult)
                         {
                             Addlog(LOG_MSG_MASTER_CHG);
                             MessageBox.Show(LOG_MSG_MASTER_CHG, LOG_MSG_CONFRM_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -689,7 +689,7 @@ namespace MG80ParameterTransferTool
                         }
                         break;
                     case 2://CMD_SEQ_KIND_VERIFY
-                        if (1 == g_stCmdCntrok.iCmdSeqResult)
+                        if (1 == g_stCmdControl.iCmdSeqResult)
                         {
                             Addlog(LOG_MSG_SUCCESS_VERIFY);
                             MessageBox.Show(LOG_MSG_FINISH_OK, LOG_MSG_FINISH_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -705,9 +705,9 @@ namespace MG80ParameterTransferTool
 
                 // Only an irregular result drops the connection. Every other outcome, including a
                 // failure, leaves it open for the next run.
-                if (g_stCmdCntrok.iCmdSeqResult == DEF_E_ID_IRREG)
+                if (g_stCmdControl.iCmdSeqResult == DEF_E_ID_IRREG)
                 {//Imegal ID
-                    vSubDiscconect();
+                    vSubDisconnect();
                 }
                 else
                 {
@@ -718,7 +718,7 @@ namespace MG80ParameterTransferTool
             catch
             {
                 Addlog(LOG_MSG_ERR_PROC);
-                vSubDiscconect();
+                vSubDisconnect();
             }
         }
         #endregion
@@ -782,9 +782,9 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private void vSetDefaultParam()
         {
-            g_stParamNewWork.strIpadr  = TCP_CMD_IP_ADR;
-            g_stParamNewWork.strSubnet = "255.255.255.0";
-            g_stParamNewWork.strGateway= "192.168.1.1";
+            g_stParamNetWork.strIpadr  = TCP_CMD_IP_ADR;
+            g_stParamNetWork.strSubnet = "255.255.255.0";
+            g_stParamNetWork.strGateway= "192.168.1.1";
 
             g_stParamProtocol.PTL      = "0";
 
@@ -829,9 +829,9 @@ namespace MG80ParameterTransferTool
         /// </summary>
         private void vSetDefaultWorks()
         {
-            g_stWorksNewWork.strIpadr  = TCP_CMD_IP_ADR;
-            g_stWorksNewWork.strSubnet = "255.255.255.0";
-            g_stWorksNewWork.strGateway= "192.168.1.1";
+            g_stWorksNetWork.strIpadr  = TCP_CMD_IP_ADR;
+            g_stWorksNetWork.strSubnet = "255.255.255.0";
+            g_stWorksNetWork.strGateway= "192.168.1.1";
 
             g_stWorksProtocol.PTL      = "0";
 
@@ -896,9 +896,9 @@ namespace MG80ParameterTransferTool
                 XElement root = xDoc.Root;
 
                 //g_stWorksNetwork
-                g_stWorksNewWork.strIpadr = root.Element("Network").Element("IPaddress").Value;
-                g_stWorksNewWork.strSubnet = root.Element("Network").Element("SubnetMask").Value;
-                g_stWorksNewWork.strGateway = root.Element("Network").Element("DefaultGateway").Value;
+                g_stWorksNetWork.strIpadr = root.Element("Network").Element("IPaddress").Value;
+                g_stWorksNetWork.strSubnet = root.Element("Network").Element("SubnetMask").Value;
+                g_stWorksNetWork.strGateway = root.Element("Network").Element("DefaultGateway").Value;
 
                 g_stWorksProtocol.PTL = root.Element("Network").Element("Protocol").Value;
 

@@ -247,10 +247,10 @@ public partial class Form1 : Form
 
             //--送信パケットの編集処理
             Array.Clear(bySendData, 0, bySendData.Length);
-            // The unit index comes from the command sequence state, so the caller must set it
+            // The axis index comes from the command sequence state, so the caller must set it
             // before this runs; it indexes the parameter array directly.
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            iSendLen = MakeGetCmdIPR(iUinIdx, ref bySendData);
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            iSendLen = MakeGetCmdIPR(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
             if (1 == iRes)
@@ -263,7 +263,7 @@ public partial class Form1 : Form
                 int iRes1 = int.Parse(strResol);
                 if ((1 <= iRes1) && (5 >= iRes1))
                 {
-                    g_stParamInpuresol[iUinIdx].strResol = strResol;
+                    g_stParamInpuresol[iAxisIdx].strResol = strResol;
                 }
                 else
                 {
@@ -281,8 +281,8 @@ public partial class Form1 : Form
 
             //--送信パケットの編集処理
             Array.Clear(bySendData, 0, bySendData.Length);
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            iSendLen = MakeGetCmdOPR(iUinIdx, ref bySendData);
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            iSendLen = MakeGetCmdOPR(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
             if (1 == iRes)
@@ -300,7 +300,7 @@ public partial class Form1 : Form
                 // may still be stored after it.
                 if (("+" == strPolar) || ("-" == strPolar))
                 {
-                    g_stParamOutresol[iUinIdx].strPOL = strPolar;
+                    g_stParamOutresol[iAxisIdx].strPOL = strPolar;
                 }
                 else
                 {
@@ -310,7 +310,7 @@ public partial class Form1 : Form
                 int iRes1 = int.Parse(strResol);
                 if ((1 <= iRes1) && (5 >= iRes1))
                 {
-                    g_stParamOutresol[iUinIdx].strResol = iRes1.ToString();
+                    g_stParamOutresol[iAxisIdx].strResol = iRes1.ToString();
                 }
                 else
                 {
@@ -328,8 +328,8 @@ public partial class Form1 : Form
 
             //--送信パケットの編集処理
             Array.Clear(bySendData, 0, bySendData.Length);
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            iSendLen = MakeGetCmdOPD(iUinIdx, ref bySendData);
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            iSendLen = MakeGetCmdOPD(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
             if (1 == iRes)
@@ -342,7 +342,7 @@ public partial class Form1 : Form
                 // negative number, so the accepted range is 0 to 4.
                 if (5 > iTmpDat)
                 {
-                    g_stParamOutDat[iUinIdx].strOutDat = strOutDat;
+                    g_stParamOutDat[iAxisIdx].strOutDat = strOutDat;
                 }
                 else
                 {
@@ -360,8 +360,8 @@ public partial class Form1 : Form
 
             //--送信パケットの編集処理
             Array.Clear(bySendData, 0, bySendData.Length);
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            iSendLen = MakeGetCmdADD(iUinIdx, ref bySendData);
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            iSendLen = MakeGetCmdADD(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
             if (1 == iRes)
@@ -374,17 +374,17 @@ public partial class Form1 : Form
                     Array.Clear(byBuf, 0, byBuf.Length);
                     Array.Copy(byRecvData, 6, byBuf, 0, byBuf.Length);
                     // The main axis code at offset 6 is read but not used; the stored main axis is
-                    // always the unit index itself.
+                    // always the axis index itself.
                     string strCD1 = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 3);
 
-                    int iTmpVal = iUinIdx;
+                    int iTmpVal = iAxisIdx;
                     // Index 16 or more is rejected before the array is written; both sign errors
                     // return at once without going on to the sub-axis fields.
                     if (16 > iTmpVal)
                     {
-                        g_stParamAxisAdd[iUinIdx].strMainSign = strMainSign;
+                        g_stParamAxisAdd[iAxisIdx].strMainSign = strMainSign;
 
-                        g_stParamAxisAdd[iUinIdx].strMainAxis = iTmpVal.ToString();
+                        g_stParamAxisAdd[iAxisIdx].strMainAxis = iTmpVal.ToString();
                     }
                     else
                     {
@@ -420,9 +420,9 @@ public partial class Form1 : Form
                     }
                     if (16 > iTmpVal)
                     {
-                        g_stParamAxisAdd[iUinIdx].strSubSign = strSubSign;
+                        g_stParamAxisAdd[iAxisIdx].strSubSign = strSubSign;
 
-                        g_stParamAxisAdd[iUinIdx].strSubAxis = iTmpVal.ToString();
+                        g_stParamAxisAdd[iAxisIdx].strSubAxis = iTmpVal.ToString();
                     }
                     else
                     {
@@ -433,8 +433,8 @@ public partial class Form1 : Form
                 {
                     // When no valid sub sign is present, the addition is stored as main axis only:
                     // a blank sign and sub-axis 0.
-                    g_stParamAxisAdd[iUinIdx].strSubSign = " ";
-                    g_stParamAxisAdd[iUinIdx].strSubAxis = "0";
+                    g_stParamAxisAdd[iAxisIdx].strSubSign = " ";
+                    g_stParamAxisAdd[iAxisIdx].strSubAxis = "0";
                 }
             }
             return iRes;
@@ -448,8 +448,8 @@ public partial class Form1 : Form
 
             //--送信パケットの編集処理
             Array.Clear(bySendData, 0, bySendData.Length);
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            iSendLen = MakeGetCmdPSS(iUinIdx, ref bySendData);
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            iSendLen = MakeGetCmdPSS(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
             if (1 == iRes)
@@ -466,7 +466,7 @@ public partial class Form1 : Form
                     // The decimal value is kept as a fixed-point integer with four decimal places;
                     // for example "12.3456" becomes 123456 and "-0.00005" rounds to -0 or -1 by
                     // banker's rounding.
-                    g_stParamPreset[iUinIdx].PresetVal = (long)Math.Round(dbPreset * 10000.0);
+                    g_stParamPreset[iAxisIdx].PresetVal = (long)Math.Round(dbPreset * 10000.0);
                 }
                 else
                 {
@@ -513,8 +513,8 @@ public partial class Form1 : Form
 
             //--送信パケットの編集処理
             Array.Clear(bySendData, 0, bySendData.Length);
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            iSendLen = MakeGetCmdMCV(iUinIdx, ref bySendData);
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            iSendLen = MakeGetCmdMCV(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
             if (1 == iRes)
@@ -526,7 +526,7 @@ public partial class Form1 : Form
                 bool isSucc = double.TryParse(strMPreset, NumberStyles.Any, ci, out dbMPreset);
                 if (isSucc)
                 {
-                    g_stParamMPreset[iUinIdx].MPresetVal = (long)Math.Round(dbMPreset * 10000.0);
+                    g_stParamMPreset[iAxisIdx].MPresetVal = (long)Math.Round(dbMPreset * 10000.0);
                 }
                 else
                 {
@@ -544,8 +544,8 @@ public partial class Form1 : Form
 
             //--送信パケットの編集処理
             Array.Clear(bySendData, 0, bySendData.Length);
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            iSendLen = MakeGetCmdDPT(iUinIdx, ref bySendData);
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            iSendLen = MakeGetCmdDPT(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
             if (1 == iRes)
@@ -557,7 +557,7 @@ public partial class Form1 : Form
                 bool isSucc = double.TryParse(strBasePoint, NumberStyles.Any, ci, out dbBasePoint);
                 if (isSucc)
                 {
-                    g_stParamRefPoint[iUinIdx].RefPointVal = (long)Math.Round(dbBasePoint * 10000.0);
+                    g_stParamRefPoint[iAxisIdx].RefPointVal = (long)Math.Round(dbBasePoint * 10000.0);
                 }
                 else
                 {
@@ -575,8 +575,8 @@ public partial class Form1 : Form
 
             //--送信パケットの編集処理
             Array.Clear(bySendData, 0, bySendData.Length);
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            iSendLen = MakeGetCmdCMM(iUinIdx, ref bySendData);
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            iSendLen = MakeGetCmdCMM(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
             if (1 == iRes)
@@ -593,8 +593,8 @@ public partial class Form1 : Form
                     iRes1 = int.Parse(strTarget);
                     if ((0 <= iRes1) && (3 >= iRes1))
                     {
-                        g_stParamCompMde[iUinIdx].strDan = strDan;
-                        g_stParamCompMde[iUinIdx].strTarget = strTarget;
+                        g_stParamCompMde[iAxisIdx].strDan = strDan;
+                        g_stParamCompMde[iAxisIdx].strTarget = strTarget;
                     }
                     else
                     {
@@ -617,8 +617,8 @@ public partial class Form1 : Form
 
             //--送信パケットの編集処理
             Array.Clear(bySendData, 0, bySendData.Length);
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            iSendLen = MakeGetCmdCMS(iUinIdx, ref bySendData);
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            iSendLen = MakeGetCmdCMS(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
             if (1 == iRes)
@@ -629,7 +629,7 @@ public partial class Form1 : Form
                 int iRes1 = int.Parse(strKumi);
                 if ((1 <= iRes1) && (16 >= iRes1))
                 {
-                        g_stParamCompMde[iUinIdx].strKumi = strKumi;
+                        g_stParamCompMde[iAxisIdx].strKumi = strKumi;
                 }
                 else
                 {
@@ -647,12 +647,12 @@ public partial class Form1 : Form
 
             //--送信パケットの編集処理
             Array.Clear(bySendData, 0, bySendData.Length);
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            int iKumiIdx = g_stCmdCntrok.iCmdSeqVal2;
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            int iKumiIdx = g_stCmdControl.iCmdSeqVal2;
             // The step count comes from the stored compensation mode, so the compensation mode
             // must be read before the values; int.Parse throws if it was never set.
-            int iDan = int.Parse(g_stParamCompMde[iUinIdx].strDan);
-            iSendLen = MakeGetCmdCMV(iUinIdx, iDan, iKumiIdx, ref bySendData);
+            int iDan = int.Parse(g_stParamCompMde[iAxisIdx].strDan);
+            iSendLen = MakeGetCmdCMV(iAxisIdx, iDan, iKumiIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
             if (1 == iRes)
@@ -674,7 +674,7 @@ public partial class Form1 : Form
                     double dbRes = double.Parse(strRes, NumberStyles.Any, ci);
                     // The value is stored scaled by 10000; for example "0.0025" becomes 25.
                     long lcMesRes = (long)Math.Round(dbRes * 10000.0);
-                    g_ParamCompVal[iUinIdx, iKumiIdx] = lcMesRes;
+                    g_ParamCompVal[iAxisIdx, iKumiIdx] = lcMesRes;
                 }
             }
             return iRes;
@@ -757,7 +757,7 @@ public partial class Form1 : Form
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
                 string strIPAdd = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf);
                 strIPAdd = strIPAdd.TrimEnd('\0');
-                g_stParamNewWork.strIpadr = strIPAdd;
+                g_stParamNetWork.strIpadr = strIPAdd;
             }
             return iRes;
         }
@@ -779,7 +779,7 @@ public partial class Form1 : Form
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
                 string strGateAdd = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf);
                 strGateAdd = strGateAdd.TrimEnd('\0');
-                g_stParamNewWork.strGateway = strGateAdd;
+                g_stParamNetWork.strGateway = strGateAdd;
             }
             return iRes;
         }
@@ -801,7 +801,7 @@ public partial class Form1 : Form
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
                 string strSubMak = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf);
                 strSubMak = strSubMak.TrimEnd('\0');
-                g_stParamNewWork.strSubnet = strSubMak;
+                g_stParamNetWork.strSubnet = strSubMak;
             }
             return iRes;
         }
@@ -821,11 +821,11 @@ public partial class Form1 : Form
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
-                string strMeter = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 1);
-                int iRes1 = int.Parse(strMeter);
+                string strProtocol = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 1);
+                int iRes1 = int.Parse(strProtocol);
                 if ((0 <= iRes1) && (1 >= iRes1))
                 {
-                    g_stParamProtocol.PTL = strMeter;
+                    g_stParamProtocol.PTL = strProtocol;
                 }
                 else
                 {
@@ -892,11 +892,11 @@ public partial class Form1 : Form
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
                 // The reply has the output mode digit at offset 4 and the wait time from offset 6,
                 // the same layout the set command writes.
-                string strOutModeList = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 1);
-                if (strOutModeList == "0" ||
-                    strOutModeList == "1")
+                string strOutMode = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 1);
+                if (strOutMode == "0" ||
+                    strOutMode == "1")
                 {
-                    g_stParamOutputControl.Output = strOutModeList;
+                    g_stParamOutputControl.Output = strOutMode;
                 }
                 else
                 {
@@ -978,9 +978,9 @@ public partial class Form1 : Form
             int iSendLen;
 
             //--送信パケットの編集処理
-            int iRange = Convert.ToInt32(g_stWorksRegionalsetting.Region);
+            int iRegion = Convert.ToInt32(g_stWorksRegionalsetting.Region);
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendLen = MakeSetCmdCTR(iRange, ref bySendData);
+            iSendLen = MakeSetCmdCTR(iRegion, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
 
@@ -1008,11 +1008,11 @@ public partial class Form1 : Form
             int iSendLen;
 
             //--送信パケットの編集処理
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
             // Convert.ToInt32 throws on text that is not a number; a null value gives 0.
-            int iAxis = Convert.ToInt32(g_stWorksInpuresol[iUinIdx].strResol);
+            int iResol = Convert.ToInt32(g_stWorksInpuresol[iAxisIdx].strResol);
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendLen = MakeSetCmdIPR(iUinIdx, iAxis, ref bySendData);
+            iSendLen = MakeSetCmdIPR(iAxisIdx, iResol, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
 
@@ -1025,12 +1025,12 @@ public partial class Form1 : Form
             int iSendLen;
 
             //--送信パケットの編集処理
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
             // Any polarity text other than "+" is sent as 1, the negative code.
-            int iPol = ("+" == g_stWorksOutresol[iUinIdx].strPOL) ? 0 : 1;
-            int iAxis = Convert.ToInt32(g_stWorksOutresol[iUinIdx].strResol);
+            int iPol = ("+" == g_stWorksOutresol[iAxisIdx].strPOL) ? 0 : 1;
+            int iResol = Convert.ToInt32(g_stWorksOutresol[iAxisIdx].strResol);
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendLen = MakeSetCmdOPR(iUinIdx, iPol, iAxis, ref bySendData);
+            iSendLen = MakeSetCmdOPR(iAxisIdx, iPol, iResol, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
 
@@ -1043,10 +1043,10 @@ public partial class Form1 : Form
             int iSendLen;
 
             //--送信パケットの編集処理
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            int iDat = Convert.ToInt32(g_stWorksOutDat[iUinIdx].strOutDat);
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            int iDat = Convert.ToInt32(g_stWorksOutDat[iAxisIdx].strOutDat);
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendLen = MakeSetCmdOPD(iUinIdx, iDat, ref bySendData);
+            iSendLen = MakeSetCmdOPD(iAxisIdx, iDat, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
 
@@ -1059,19 +1059,19 @@ public partial class Form1 : Form
             int iSendLen;
 
             //--送信パケットの編集処理
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            int iSigna = ("+" == g_stWorksAxisAdd[iUinIdx].strMainSign) ? 0 : 1;
-            int iAddr = iUinIdx;
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            int iSigna = ("+" == g_stWorksAxisAdd[iAxisIdx].strMainSign) ? 0 : 1;
+            int iAddr = iAxisIdx;
             // -1 for the sub sign and sub axis stands for "no sub-axis" when the stored sub sign
             // is neither "+" nor "-".
             int iSignb = -1;
             int iAddrb = -1;
 
-            if (("+" == g_stWorksAxisAdd[iUinIdx].strSubSign)
-                || ("-" == g_stWorksAxisAdd[iUinIdx].strSubSign))
+            if (("+" == g_stWorksAxisAdd[iAxisIdx].strSubSign)
+                || ("-" == g_stWorksAxisAdd[iAxisIdx].strSubSign))
             {
-                iSignb = ("+" == g_stWorksAxisAdd[iUinIdx].strSubSign) ? 0 : 1;
-                iAddrb = Convert.ToInt32(g_stWorksAxisAdd[iUinIdx].strSubAxis);
+                iSignb = ("+" == g_stWorksAxisAdd[iAxisIdx].strSubSign) ? 0 : 1;
+                iAddrb = Convert.ToInt32(g_stWorksAxisAdd[iAxisIdx].strSubAxis);
             }
             Array.Clear(bySendData, 0, bySendData.Length);
             iSendLen = MakeSetCmdADD(iSigna, iAddr, iSignb, iAddrb, ref bySendData);
@@ -1087,12 +1087,12 @@ public partial class Form1 : Form
             int iSendLen;
 
             //--送信パケットの編集処理
-            int iUinIdx = g_stCmdCntrok.iCmdSeqVal1;
-            long lcPreset = g_stWorksPreset[iUinIdx].PresetVal;
+            int iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            long lcPreset = g_stWorksPreset[iAxisIdx].PresetVal;
             Array.Clear(bySendData, 0, bySendData.Length);
             // The preset is held as a long but cast to int for the command; values beyond the int
             // range wrap around silently.
-            iSendLen = MakeSetCmdPSS(iUinIdx, (int)lcPreset, ref bySendData);
+            iSendLen = MakeSetCmdPSS(iAxisIdx, (int)lcPreset, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
 

@@ -15,17 +15,17 @@ namespace MG80ParameterTransferTool
         {
             int iErrCode = 0;
             int iSendDataSize;
-            int wk_iLibIdx;
+            int wk_iAxisIdx;
             long wk_iMasterPresetVal;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
             // The preset is held as long but sent as int; a value outside the int range is
             // truncated by the cast without any error.
-            wk_iMasterPresetVal = g_stWorksMPreset[wk_iLibIdx].MPresetVal;
+            wk_iMasterPresetVal = g_stWorksMPreset[wk_iAxisIdx].MPresetVal;
             // bySendData is reused by every command, so it is zeroed first to keep bytes from a
             // longer earlier frame out of this one.
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MakeSetCmdMCV(wk_iLibIdx, (int)wk_iMasterPresetVal, ref bySendData);
+            iSendDataSize = MakeSetCmdMCV(wk_iAxisIdx, (int)wk_iMasterPresetVal, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -34,15 +34,15 @@ namespace MG80ParameterTransferTool
         {
             int iErrCode = 0;
             int iSendDataSize;
-            int wk_iLibIdx;
+            int wk_iAxisIdx;
             long wk_iRefPoint;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
             // The reference point is long in storage and cast to int for the frame, with the same
             // truncation as the master preset.
-            wk_iRefPoint = g_stWorksRefPoint[wk_iLibIdx].RefPointVal;
+            wk_iRefPoint = g_stWorksRefPoint[wk_iAxisIdx].RefPointVal;
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MakeSetCmdDPT(wk_iLibIdx, (int)wk_iRefPoint, ref bySendData);
+            iSendDataSize = MakeSetCmdDPT(wk_iAxisIdx, (int)wk_iRefPoint, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -51,19 +51,19 @@ namespace MG80ParameterTransferTool
         {
             int iErrCode = 0;
             int iSendDataSize;
-            int wk_iLibIdx;
+            int wk_iAxisIdx;
             int wk_iDan;
             int wk_iTarget;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
             // Convert.ToInt32 returns 0 for a null string but throws FormatException for
             // non-numeric text, so an empty work field stops the sequence with an exception rather
             // than an error code.
-            wk_iDan = Convert.ToInt32(g_stWorksCompMde[wk_iLibIdx].strDan);
-            wk_iTarget = Convert.ToInt32(g_stWorksCompMde[wk_iLibIdx].strTarget);
+            wk_iDan = Convert.ToInt32(g_stWorksCompMde[wk_iAxisIdx].strDan);
+            wk_iTarget = Convert.ToInt32(g_stWorksCompMde[wk_iAxisIdx].strTarget);
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MakeSetCmdCMM(wk_iLibIdx, wk_iDan, wk_iTarget, ref bySendData);
+            iSendDataSize = MakeSetCmdCMM(wk_iAxisIdx, wk_iDan, wk_iTarget, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -72,14 +72,14 @@ namespace MG80ParameterTransferTool
         {
             int iErrCode = 0;
             int iSendDataSize;
-            int wk_iLibIdx;
+            int wk_iAxisIdx;
             int wk_iComKumi;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
-            wk_iComKumi = Convert.ToInt32(g_stWorksCompMde[wk_iLibIdx].strKumi);
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            wk_iComKumi = Convert.ToInt32(g_stWorksCompMde[wk_iAxisIdx].strKumi);
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MakeSetCmdCMS(wk_iLibIdx, wk_iComKumi, ref bySendData);
+            iSendDataSize = MakeSetCmdCMS(wk_iAxisIdx, wk_iComKumi, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -93,19 +93,19 @@ namespace MG80ParameterTransferTool
             int iErrCode = 0;
             int iSendDataSize;
             long iWriteData = 0;
-            int wk_iLibIdx;
-            int wk_iLibSubIdx;
+            int wk_iAxisIdx;
+            int wk_iCompIdx;
             int wk_iDan;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
-            wk_iLibSubIdx = g_stCmdCntrok.iCmdSeqVal2;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            wk_iCompIdx = g_stCmdControl.iCmdSeqVal2;
             // int.Parse throws on a null strDan, unlike Convert.ToInt32 in the other handlers.
-            wk_iDan = int.Parse(g_stWorksCompMde[wk_iLibIdx].strDan);
+            wk_iDan = int.Parse(g_stWorksCompMde[wk_iAxisIdx].strDan);
             // The long value is cast to int when the frame is built.
-            iWriteData = g_WorksCompVal[wk_iLibIdx, wk_iLibSubIdx];
+            iWriteData = g_WorksCompVal[wk_iAxisIdx, wk_iCompIdx];
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MakeSetCmdCMV(wk_iLibIdx, wk_iDan, wk_iLibSubIdx, (int)iWriteData, ref bySendData);
+            iSendDataSize = MakeSetCmdCMV(wk_iAxisIdx, wk_iDan, wk_iCompIdx, (int)iWriteData, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -144,7 +144,7 @@ namespace MG80ParameterTransferTool
             int iSendDataSize;
             string wk_strIpadr;
 
-            wk_strIpadr = g_stWorksNewWork.strIpadr;
+            wk_strIpadr = g_stWorksNetWork.strIpadr;
 
             Array.Clear(bySendData, 0, bySendData.Length);
             // The address is passed as the string the user entered; any format checking is left to
@@ -160,7 +160,7 @@ namespace MG80ParameterTransferTool
             int iSendDataSize;
             string wk_strGateway;
 
-            wk_strGateway = g_stWorksNewWork.strGateway;
+            wk_strGateway = g_stWorksNetWork.strGateway;
 
             Array.Clear(bySendData, 0, bySendData.Length);
             iSendDataSize = MakeSetCmdNGW(wk_strGateway, ref bySendData);
@@ -174,7 +174,7 @@ namespace MG80ParameterTransferTool
             int iSendDataSize;
             string wk_strSubnet;
 
-            wk_strSubnet = g_stWorksNewWork.strSubnet;
+            wk_strSubnet = g_stWorksNetWork.strSubnet;
 
             Array.Clear(bySendData, 0, bySendData.Length);
             iSendDataSize = MakeSetCmdNSM(wk_strSubnet, ref bySendData);
@@ -186,12 +186,12 @@ namespace MG80ParameterTransferTool
         {
             int iErrCode = 0;
             int iSendDataSize;
-            int wk_iDatataype;
+            int wk_iProtocol;
 
-            wk_iDatataype = Convert.ToInt32(g_stWorksProtocol.PTL);
+            wk_iProtocol = Convert.ToInt32(g_stWorksProtocol.PTL);
 
             Array.Clear(bySendData, 0, bySendData.Length);
-            iSendDataSize = MakeSetCmdNPC(wk_iDatataype, ref bySendData);
+            iSendDataSize = MakeSetCmdNPC(wk_iProtocol, ref bySendData);
             iErrCode = iSubSendRecvCmd(bySendData, iSendDataSize);
             return iErrCode;
         }
@@ -322,15 +322,15 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyIPR(string strInpBuf, ref string OutBuf)
         {
             int iErrCode = DEF_E_ID_OK;
-            int wk_iLibIdx = 0;
+            int wk_iAxisIdx = 0;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
 
             // The axis is logged as a number here, whereas the later verifiers log the label from
             // strAxisLabelAscii.
-            if (g_stParamInpuresol[wk_iLibIdx].strResol != g_stWorksInpuresol[wk_iLibIdx].strResol)
+            if (g_stParamInpuresol[wk_iAxisIdx].strResol != g_stWorksInpuresol[wk_iAxisIdx].strResol)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![InputResol::Resol::Axis=" + wk_iLibIdx + "," + g_stParamInpuresol[wk_iLibIdx].strResol + "," + g_stWorksInpuresol[wk_iLibIdx].strResol + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![InputResol::Resol::Axis=" + wk_iAxisIdx + "," + g_stParamInpuresol[wk_iAxisIdx].strResol + "," + g_stWorksInpuresol[wk_iAxisIdx].strResol + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
@@ -340,21 +340,21 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyOPR(string strInpBuf, ref string OutBuf)
         {
             int iErrCode = DEF_E_ID_OK;
-            int wk_iLibIdx = 0;
+            int wk_iAxisIdx = 0;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
             // Resolution is compared only when polarity matches, so at most one mismatch is
             // reported per call.
-            if (g_stParamOutresol[wk_iLibIdx].strPOL != g_stWorksOutresol[wk_iLibIdx].strPOL)
+            if (g_stParamOutresol[wk_iAxisIdx].strPOL != g_stWorksOutresol[wk_iAxisIdx].strPOL)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![OutputResl::Pol::Axis=" + wk_iLibIdx + "," + g_stParamOutresol[wk_iLibIdx].strPOL + "," + g_stWorksOutresol[wk_iLibIdx].strPOL + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![OutputResl::Pol::Axis=" + wk_iAxisIdx + "," + g_stParamOutresol[wk_iAxisIdx].strPOL + "," + g_stWorksOutresol[wk_iAxisIdx].strPOL + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             else
             {
-                if (g_stParamOutresol[wk_iLibIdx].strResol != g_stWorksOutresol[wk_iLibIdx].strResol)
+                if (g_stParamOutresol[wk_iAxisIdx].strResol != g_stWorksOutresol[wk_iAxisIdx].strResol)
                 {
-                    backgroundWorker1.ReportProgress(-1, "Verify Error![OutputResl::Resol::Axis=" + wk_iLibIdx + "," + g_stParamOutresol[wk_iLibIdx].strResol + "," + g_stWorksOutresol[wk_iLibIdx].strResol + "]");
+                    backgroundWorker1.ReportProgress(-1, "Verify Error![OutputResl::Resol::Axis=" + wk_iAxisIdx + "," + g_stParamOutresol[wk_iAxisIdx].strResol + "," + g_stWorksOutresol[wk_iAxisIdx].strResol + "]");
                     iErrCode = DEF_E_ID_VERIFYERR;
                 }
             }
@@ -365,15 +365,15 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyOPD(string strInpBuf, ref string OutBuf)
         {
             int iErrCode = DEF_E_ID_OK;
-            int wk_iLibIdx = 0;
+            int wk_iAxisIdx = 0;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
 
-            if (g_stParamOutDat[wk_iLibIdx].strOutDat != g_stWorksOutDat[wk_iLibIdx].strOutDat)
+            if (g_stParamOutDat[wk_iAxisIdx].strOutDat != g_stWorksOutDat[wk_iAxisIdx].strOutDat)
             {
                 // strAxisLabelAscii must have an entry for every axis index that appears in the
                 // verify table.
-                backgroundWorker1.ReportProgress(-1, "Verify Error![OutDat::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamOutDat[wk_iLibIdx].strOutDat + "," + g_stWorksOutDat[wk_iLibIdx].strOutDat + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![OutDat::Axis=" + strAxisLabelAscii[wk_iAxisIdx] + "," + g_stParamOutDat[wk_iAxisIdx].strOutDat + "," + g_stWorksOutDat[wk_iAxisIdx].strOutDat + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
@@ -382,30 +382,30 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyADD(string strInpBuf, ref string OutBuf)
         {
             int iErrCode = DEF_E_ID_OK;
-            int wk_iLibIdx = 0;
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
+            int wk_iAxisIdx = 0;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
 
             // The else-if chain reports only the first differing field among main sign, main axis,
             // sub sign and sub axis. Later differences show up only after that one is resolved and
             // the step is run again.
-            if (g_stParamAxisAdd[wk_iLibIdx].strMainSign != g_stWorksAxisAdd[wk_iLibIdx].strMainSign)
+            if (g_stParamAxisAdd[wk_iAxisIdx].strMainSign != g_stWorksAxisAdd[wk_iAxisIdx].strMainSign)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::MainSign::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamAxisAdd[wk_iLibIdx].strMainSign + "," + g_stWorksAxisAdd[wk_iLibIdx].strMainSign + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::MainSign::Axis=" + strAxisLabelAscii[wk_iAxisIdx] + "," + g_stParamAxisAdd[wk_iAxisIdx].strMainSign + "," + g_stWorksAxisAdd[wk_iAxisIdx].strMainSign + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
-            else if (g_stParamAxisAdd[wk_iLibIdx].strMainAxis != g_stWorksAxisAdd[wk_iLibIdx].strMainAxis)
+            else if (g_stParamAxisAdd[wk_iAxisIdx].strMainAxis != g_stWorksAxisAdd[wk_iAxisIdx].strMainAxis)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::MainAxis::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamAxisAdd[wk_iLibIdx].strMainAxis + "," + g_stWorksAxisAdd[wk_iLibIdx].strMainAxis + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::MainAxis::Axis=" + strAxisLabelAscii[wk_iAxisIdx] + "," + g_stParamAxisAdd[wk_iAxisIdx].strMainAxis + "," + g_stWorksAxisAdd[wk_iAxisIdx].strMainAxis + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
-            else if (g_stParamAxisAdd[wk_iLibIdx].strSubSign != g_stWorksAxisAdd[wk_iLibIdx].strSubSign)
+            else if (g_stParamAxisAdd[wk_iAxisIdx].strSubSign != g_stWorksAxisAdd[wk_iAxisIdx].strSubSign)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::SubSign::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamAxisAdd[wk_iLibIdx].strSubSign + "," + g_stWorksAxisAdd[wk_iLibIdx].strSubSign + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::SubSign::Axis=" + strAxisLabelAscii[wk_iAxisIdx] + "," + g_stParamAxisAdd[wk_iAxisIdx].strSubSign + "," + g_stWorksAxisAdd[wk_iAxisIdx].strSubSign + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
-            else if (g_stParamAxisAdd[wk_iLibIdx].strSubAxis != g_stWorksAxisAdd[wk_iLibIdx].strSubAxis)
+            else if (g_stParamAxisAdd[wk_iAxisIdx].strSubAxis != g_stWorksAxisAdd[wk_iAxisIdx].strSubAxis)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::SubAxis::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamAxisAdd[wk_iLibIdx].strSubAxis + "," + g_stWorksAxisAdd[wk_iLibIdx].strSubAxis + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![AxisAdd::SubAxis::Axis=" + strAxisLabelAscii[wk_iAxisIdx] + "," + g_stParamAxisAdd[wk_iAxisIdx].strSubAxis + "," + g_stWorksAxisAdd[wk_iAxisIdx].strSubAxis + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
@@ -414,13 +414,13 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyPSS(string strInpBuf, ref string OutBuf)
         {
             int iErrCode = DEF_E_ID_OK;
-            int wk_iLibIdx = 0;
+            int wk_iAxisIdx = 0;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
 
-            if (g_stParamPreset[wk_iLibIdx].PresetVal != g_stWorksPreset[wk_iLibIdx].PresetVal)
+            if (g_stParamPreset[wk_iAxisIdx].PresetVal != g_stWorksPreset[wk_iAxisIdx].PresetVal)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![PresetVal::Val::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamPreset[wk_iLibIdx].PresetVal + "," + g_stWorksPreset[wk_iLibIdx].PresetVal + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![PresetVal::Val::Axis=" + strAxisLabelAscii[wk_iAxisIdx] + "," + g_stParamPreset[wk_iAxisIdx].PresetVal + "," + g_stWorksPreset[wk_iAxisIdx].PresetVal + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
@@ -441,13 +441,13 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyMCV(string strInpBuf, ref string OutBuf)
         {
             int iErrCode = DEF_E_ID_OK;
-            int wk_iLibIdx = 0;
+            int wk_iAxisIdx = 0;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
 
-            if (g_stParamMPreset[wk_iLibIdx].MPresetVal != g_stWorksMPreset[wk_iLibIdx].MPresetVal)
+            if (g_stParamMPreset[wk_iAxisIdx].MPresetVal != g_stWorksMPreset[wk_iAxisIdx].MPresetVal)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![MasterPresetVal::Val::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamMPreset[wk_iLibIdx].MPresetVal + "," + g_stWorksMPreset[wk_iLibIdx].MPresetVal + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![MasterPresetVal::Val::Axis=" + strAxisLabelAscii[wk_iAxisIdx] + "," + g_stParamMPreset[wk_iAxisIdx].MPresetVal + "," + g_stWorksMPreset[wk_iAxisIdx].MPresetVal + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
@@ -456,13 +456,13 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyDPT(string strInpBuf, ref string OutBuf)
         {
             int iErrCode = DEF_E_ID_OK;
-            int wk_iLibIdx = 0;
+            int wk_iAxisIdx = 0;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
 
-            if (g_stParamRefPoint[wk_iLibIdx].RefPointVal != g_stWorksRefPoint[wk_iLibIdx].RefPointVal)
+            if (g_stParamRefPoint[wk_iAxisIdx].RefPointVal != g_stWorksRefPoint[wk_iAxisIdx].RefPointVal)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![RefPoint::Val::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamRefPoint[wk_iLibIdx].RefPointVal + "," + g_stWorksRefPoint[wk_iLibIdx].RefPointVal + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![RefPoint::Val::Axis=" + strAxisLabelAscii[wk_iAxisIdx] + "," + g_stParamRefPoint[wk_iAxisIdx].RefPointVal + "," + g_stWorksRefPoint[wk_iAxisIdx].RefPointVal + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
@@ -471,13 +471,13 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyCMM(string strInpBuf, ref string OutBuf)
         {
             int iErrCode = DEF_E_ID_OK;
-            int wk_iLibIdx = 0;
+            int wk_iAxisIdx = 0;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
 
-            if (g_stParamCompMde[wk_iLibIdx].strDan != g_stWorksCompMde[wk_iLibIdx].strDan)
+            if (g_stParamCompMde[wk_iAxisIdx].strDan != g_stWorksCompMde[wk_iAxisIdx].strDan)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![Comp::Dan::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamCompMde[wk_iLibIdx].strDan + "," + g_stWorksCompMde[wk_iLibIdx].strDan + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![Comp::Dan::Axis=" + strAxisLabelAscii[wk_iAxisIdx] + "," + g_stParamCompMde[wk_iAxisIdx].strDan + "," + g_stWorksCompMde[wk_iAxisIdx].strDan + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
@@ -486,13 +486,13 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyCMS(string strInpBuf, ref string OutBuf)
         {
             int iErrCode = DEF_E_ID_OK;
-            int wk_iLibIdx = 0;
+            int wk_iAxisIdx = 0;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
 
-            if (g_stParamCompMde[wk_iLibIdx].strKumi != g_stWorksCompMde[wk_iLibIdx].strKumi)
+            if (g_stParamCompMde[wk_iAxisIdx].strKumi != g_stWorksCompMde[wk_iAxisIdx].strKumi)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![Comp::Kumi::Axis=" + strAxisLabelAscii[wk_iLibIdx] + "," + g_stParamCompMde[wk_iLibIdx].strKumi + "," + g_stWorksCompMde[wk_iLibIdx].strKumi + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![Comp::Kumi::Axis=" + strAxisLabelAscii[wk_iAxisIdx] + "," + g_stParamCompMde[wk_iAxisIdx].strKumi + "," + g_stWorksCompMde[wk_iAxisIdx].strKumi + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
@@ -501,26 +501,26 @@ namespace MG80ParameterTransferTool
         private int iCmdVerifyCMV(string strInpBuf, ref string OutBuf)
         {
             int iErrCode = DEF_E_ID_OK;
-            int wk_iLibIdx = 0;
-            int wk_iLibSubIdx = 0;
+            int wk_iAxisIdx = 0;
+            int wk_iCompIdx = 0;
             int wk_iDanKumi;
             long wk_iParamVal;
             long wk_iWorksVal;
 
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqVal1;
-            wk_iLibSubIdx = g_stCmdCntrok.iCmdSeqVal2;
+            wk_iAxisIdx = g_stCmdControl.iCmdSeqVal1;
+            wk_iCompIdx = g_stCmdControl.iCmdSeqVal2;
 
             // The row of the label table is chosen by the device's strDan, not the work value. For
             // example, strDan "1" with sub-index 3 logs strCmpKumiDanAscii[1][3]. int.Parse throws
             // if the read left strDan non-numeric.
-            wk_iDanKumi = int.Parse(g_stParamCompMde[wk_iLibIdx].strDan);
-            wk_iParamVal = g_ParamCompVal[wk_iLibIdx, wk_iLibSubIdx];
-            wk_iWorksVal = g_WorksCompVal[wk_iLibIdx, wk_iLibSubIdx];
+            wk_iDanKumi = int.Parse(g_stParamCompMde[wk_iAxisIdx].strDan);
+            wk_iParamVal = g_ParamCompVal[wk_iAxisIdx, wk_iCompIdx];
+            wk_iWorksVal = g_WorksCompVal[wk_iAxisIdx, wk_iCompIdx];
 
             // Values are compared as long, so no truncation affects this check.
             if (wk_iParamVal != wk_iWorksVal)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![Comp::Val::Axis=" + strAxisLabelAscii[wk_iLibIdx] + ",kumidan=" + strCmpKumiDanAscii[wk_iDanKumi][wk_iLibSubIdx] + "," + wk_iParamVal + "," + wk_iWorksVal + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![Comp::Val::Axis=" + strAxisLabelAscii[wk_iAxisIdx] + ",kumidan=" + strCmpKumiDanAscii[wk_iDanKumi][wk_iCompIdx] + "," + wk_iParamVal + "," + wk_iWorksVal + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
@@ -555,9 +555,9 @@ namespace MG80ParameterTransferTool
         {
             int iErrCode = DEF_E_ID_OK;
 
-            if (g_stParamNewWork.strIpadr != g_stWorksNewWork.strIpadr)
+            if (g_stParamNetWork.strIpadr != g_stWorksNetWork.strIpadr)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![IP Addr::" + g_stParamNewWork.strIpadr + "," + g_stWorksNewWork.strIpadr + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![IP Addr::" + g_stParamNetWork.strIpadr + "," + g_stWorksNetWork.strIpadr + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
@@ -567,9 +567,9 @@ namespace MG80ParameterTransferTool
         {
             int iErrCode = DEF_E_ID_OK;
 
-            if (g_stParamNewWork.strGateway != g_stWorksNewWork.strGateway)
+            if (g_stParamNetWork.strGateway != g_stWorksNetWork.strGateway)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![DefaultGateWay::" + g_stParamNewWork.strGateway + "," + g_stWorksNewWork.strGateway + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![DefaultGateWay::" + g_stParamNetWork.strGateway + "," + g_stWorksNetWork.strGateway + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
@@ -579,9 +579,9 @@ namespace MG80ParameterTransferTool
         {
             int iErrCode = DEF_E_ID_OK;
 
-            if (g_stParamNewWork.strSubnet != g_stWorksNewWork.strSubnet)
+            if (g_stParamNetWork.strSubnet != g_stWorksNetWork.strSubnet)
             {
-                backgroundWorker1.ReportProgress(-1, "Verify Error![SubnetMask::" + g_stParamNewWork.strSubnet + "," + g_stWorksNewWork.strSubnet + "]");
+                backgroundWorker1.ReportProgress(-1, "Verify Error![SubnetMask::" + g_stParamNetWork.strSubnet + "," + g_stWorksNetWork.strSubnet + "]");
                 iErrCode = DEF_E_ID_VERIFYERR;
             }
             return iErrCode;
@@ -650,7 +650,7 @@ namespace MG80ParameterTransferTool
         private int iMG80CmdFunctions()
         {
             int iErrCode = DEF_E_ID_OK;
-            int wk_iLibIdx;
+            int wk_iStepIdx;
             string wk_InpBuf;
             string wk_OutBuf;
 
@@ -659,42 +659,42 @@ namespace MG80ParameterTransferTool
 
             // iCmdSeqStep must stay below the row count of all three tables, or the lookups below
             // throw IndexOutOfRangeException.
-            wk_iLibIdx = g_stCmdCntrok.iCmdSeqStep;
-            switch (g_stCmdCntrok.iCmdSeqKind)
+            wk_iStepIdx = g_stCmdControl.iCmdSeqStep;
+            switch (g_stCmdControl.iCmdSeqKind)
             {
                 case CMD_SEQ_KIND_READ:
-                    g_stCmdCntrok.iCmdSeqId = tbl_CmdSeqRead[wk_iLibIdx, 0];
-                    g_stCmdCntrok.iCmdSeqVal1 = tbl_CmdSeqRead[wk_iLibIdx, 1];
-                    g_stCmdCntrok.iCmdSeqVal2 = tbl_CmdSeqRead[wk_iLibIdx, 2];
-                    g_stCmdCntrok.iCmdSeqVal3 = tbl_CmdSeqRead[wk_iLibIdx, 3];
-                    g_stCmdCntrok.iCmdSeqVal4 = tbl_CmdSeqRead[wk_iLibIdx, 4];
+                    g_stCmdControl.iCmdSeqId = tbl_CmdSeqRead[wk_iStepIdx, 0];
+                    g_stCmdControl.iCmdSeqVal1 = tbl_CmdSeqRead[wk_iStepIdx, 1];
+                    g_stCmdControl.iCmdSeqVal2 = tbl_CmdSeqRead[wk_iStepIdx, 2];
+                    g_stCmdControl.iCmdSeqVal3 = tbl_CmdSeqRead[wk_iStepIdx, 3];
+                    g_stCmdControl.iCmdSeqVal4 = tbl_CmdSeqRead[wk_iStepIdx, 4];
                     break;
                 case CMD_SEQ_KIND_WRITE:
-                    g_stCmdCntrok.iCmdSeqId = tbl_CmdSeqWrite[wk_iLibIdx, 0];
-                    g_stCmdCntrok.iCmdSeqVal1 = tbl_CmdSeqWrite[wk_iLibIdx, 1];
-                    g_stCmdCntrok.iCmdSeqVal2 = tbl_CmdSeqWrite[wk_iLibIdx, 2];
-                    g_stCmdCntrok.iCmdSeqVal3 = tbl_CmdSeqWrite[wk_iLibIdx, 3];
-                    g_stCmdCntrok.iCmdSeqVal4 = tbl_CmdSeqWrite[wk_iLibIdx, 4];
+                    g_stCmdControl.iCmdSeqId = tbl_CmdSeqWrite[wk_iStepIdx, 0];
+                    g_stCmdControl.iCmdSeqVal1 = tbl_CmdSeqWrite[wk_iStepIdx, 1];
+                    g_stCmdControl.iCmdSeqVal2 = tbl_CmdSeqWrite[wk_iStepIdx, 2];
+                    g_stCmdControl.iCmdSeqVal3 = tbl_CmdSeqWrite[wk_iStepIdx, 3];
+                    g_stCmdControl.iCmdSeqVal4 = tbl_CmdSeqWrite[wk_iStepIdx, 4];
                     break;
                 case CMD_SEQ_KIND_VERIFY:
-                    g_stCmdCntrok.iCmdSeqId = tbl_CmdSeqVerify[wk_iLibIdx, 0];
-                    g_stCmdCntrok.iCmdSeqVal1 = tbl_CmdSeqVerify[wk_iLibIdx, 1];
-                    g_stCmdCntrok.iCmdSeqVal2 = tbl_CmdSeqVerify[wk_iLibIdx, 2];
-                    g_stCmdCntrok.iCmdSeqVal3 = tbl_CmdSeqVerify[wk_iLibIdx, 3];
-                    g_stCmdCntrok.iCmdSeqVal4 = tbl_CmdSeqVerify[wk_iLibIdx, 4];
+                    g_stCmdControl.iCmdSeqId = tbl_CmdSeqVerify[wk_iStepIdx, 0];
+                    g_stCmdControl.iCmdSeqVal1 = tbl_CmdSeqVerify[wk_iStepIdx, 1];
+                    g_stCmdControl.iCmdSeqVal2 = tbl_CmdSeqVerify[wk_iStepIdx, 2];
+                    g_stCmdControl.iCmdSeqVal3 = tbl_CmdSeqVerify[wk_iStepIdx, 3];
+                    g_stCmdControl.iCmdSeqVal4 = tbl_CmdSeqVerify[wk_iStepIdx, 4];
                     break;
                 // An unknown sequence kind falls through to CMD_ID_NON, which clears bWaitFlg
                 // and reports success without touching the device.
                 default:
-                    g_stCmdCntrok.iCmdSeqId = CMD_ID_NON;
+                    g_stCmdControl.iCmdSeqId = CMD_ID_NON;
                     break;
             }
 
-            switch (g_stCmdCntrok.iCmdSeqId)
+            switch (g_stCmdControl.iCmdSeqId)
             {
                 //--Command STEP
                 case CMD_ID_NON:
-                    g_stCmdCntrok.bWaitFlg = false;
+                    g_stCmdControl.bWaitFlg = false;
                     iErrCode = DEF_E_ID_OK;
                     break;
                 // Only logs; bWaitFlg is left as it was, so any delay comes from whoever drives
@@ -880,7 +880,7 @@ namespace MG80ParameterTransferTool
                         iErrCode = iCmdWriteMCM(wk_InpBuf, ref wk_OutBuf);
                         if (DEF_E_ID_OK == iErrCode)
                         {
-                            g_stCmdCntrok.bMasterChgFlg = true;
+                            g_stCmdControl.bMasterChgFlg = true;
                         }
                     }
                     else
@@ -892,7 +892,7 @@ namespace MG80ParameterTransferTool
                 // DEF_E_ID_MCM_CHG_STOP even on success, deliberately halting the sequence.
                 // Without the change it is a no-op.
                 case CMD_ID_WRITE_MCM_SAV:
-                    if (g_stCmdCntrok.bMasterChgFlg == true)
+                    if (g_stCmdControl.bMasterChgFlg == true)
                     {
                         iErrCode = iCmdWriteSAV(wk_InpBuf, ref wk_OutBuf);
                         if (iErrCode == DEF_E_ID_OK)
@@ -1126,9 +1126,9 @@ namespace MG80ParameterTransferTool
             // The step is advanced whatever the outcome, including on errors, so a caller that
             // retries must not call again without rewinding iCmdSeqStep. It stops at
             // iCmdSeqStepMax, so calling again after the last step runs that last row again.
-            if (g_stCmdCntrok.iCmdSeqStepMax > g_stCmdCntrok.iCmdSeqStep)
+            if (g_stCmdControl.iCmdSeqStepMax > g_stCmdControl.iCmdSeqStep)
             {
-                g_stCmdCntrok.iCmdSeqStep++;
+                g_stCmdControl.iCmdSeqStep++;
             }
             else
             {

@@ -499,8 +499,8 @@ namespace MG80ParameterTransferTool
         /// type. Master alignment's Works instance is declared separately below. Version has no
         /// Works counterpart.
         /// </summary>
-        private stM80ParamNetWork g_stParamNewWork = new stM80ParamNetWork();
-        private stM80ParamNetWork g_stWorksNewWork = new stM80ParamNetWork();
+        private stM80ParamNetWork g_stParamNetWork = new stM80ParamNetWork();
+        private stM80ParamNetWork g_stWorksNetWork = new stM80ParamNetWork();
 
         public stM80Protocol g_stParamProtocol = new stM80Protocol();
         public stM80Protocol g_stWorksProtocol = new stM80Protocol();
@@ -571,7 +571,7 @@ namespace MG80ParameterTransferTool
         /// Only one sequence exists at a time, so read, write and verify cannot run concurrently
         /// through it.
         /// </summary>
-        private CmdSeqStruct g_stCmdCntrok = new CmdSeqStruct();
+        private CmdSeqStruct g_stCmdControl = new CmdSeqStruct();
 
         //接続先IPアドレス(App.config UnitIPAddress)
         private string strCmdIpAdr = ConfigurationManager.AppSettings["UnitIPAddress"] ?? TCP_CMD_IP_ADR;

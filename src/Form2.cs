@@ -31,7 +31,7 @@ namespace MG80ParameterTransferTool
         }
 
         //進捗(0-100)
-        public int ProgresssBarVal
+        public int ProgressBarVal
         {
             set { progressBar1.Value = value; }
         }

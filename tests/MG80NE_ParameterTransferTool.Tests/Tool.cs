@@ -43,7 +43,7 @@ namespace MG80ParameterTransferTool.Tests
         /// </summary>
         public int Run(string strTable, int iKind)
         {
-            object seq = this["g_stCmdCntrok"];
+            object seq = this["g_stCmdControl"];
             Action<string, object> set = (n, v) => seq.GetType().GetField(n).SetValue(seq, v);
             this["form2Instance"] = new Form2();
             set("iCmdSeqStep", 0);
