@@ -41,9 +41,7 @@ namespace MG80ParameterTransferTool
 
 
                 //Network情報の設定
-                string strSet0 = "Network";
-
-                XElement setNetwork = new XElement(strSet0);
+                XElement setNetwork = new XElement("Network");
                 setNetwork.Add(new XElement("IPaddress", g_stParamNetWork.strIpadr));
                 setNetwork.Add(new XElement("SubnetMask", g_stParamNetWork.strSubnet));
                 setNetwork.Add(new XElement("DefaultGateway", g_stParamNetWork.strGateway));
@@ -55,9 +53,7 @@ namespace MG80ParameterTransferTool
                 for (i = 0; i < 16; i++)
                 {
                     //1軸目の情報を登録
-                    string strSet = "Axis" + (i + 1).ToString();
-
-                    XElement setAxis = new XElement(strSet);
+                    XElement setAxis = new XElement("Axis" + (i + 1).ToString());
 
                     //プリセット値の設定
                     setAxis.Add(new XElement("PresetVal", g_stParamPreset[i].PresetVal));
@@ -72,8 +68,7 @@ namespace MG80ParameterTransferTool
                     setAxis.Add(new XElement("OutData", g_stParamOutDat[i].strOutDat));
 
                     //コンパレータモードの設定(組数）
-                    XElement setKumino = new XElement("KumiNo", g_stParamCompMde[i].strKumi);
-                    setAxis.Add(setKumino);
+                    setAxis.Add(new XElement("KumiNo", g_stParamCompMde[i].strKumi));
 
                     //コンパレータモードの設定(モード）
                     setAxis.Add(new XElement("DanMode", g_stParamCompMde[i].strDan));
@@ -87,9 +82,7 @@ namespace MG80ParameterTransferTool
                     for (j = 0; j < 32; j++)
                     {
                         //コンパレータ値の設定
-                        string strCom = "KumiNo" + (j + 1).ToString();
-
-                        XElement setComp = new XElement(strCom);
+                        XElement setComp = new XElement("KumiNo" + (j + 1).ToString());
                         setComp.Add(new XElement("CompVal", g_ParamCompVal[i, j]));
 
                         setAxis.Add(setComp);
@@ -116,9 +109,7 @@ namespace MG80ParameterTransferTool
                 }
 
                 //その他情報の登録
-                string strSet2 = "Other";
-
-                XElement setOther = new XElement(strSet2);
+                XElement setOther = new XElement("Other");
 
                 //対象機種の設定
                 setOther.Add(new XElement("Region", g_stParamRegionalsetting.Region));
@@ -144,9 +135,7 @@ namespace MG80ParameterTransferTool
                 xmldoc.Root.Add(setOther);
 
                 //MACID情報の登録
-                string strSet3 = "DeviceInformation";
-
-                XElement setDevice = new XElement(strSet3);
+                XElement setDevice = new XElement("DeviceInformation");
 
                 //機器情報の設定
                 setDevice.Add(new XElement("MACaddress", g_stParamMachineInfo.MAC));
@@ -753,12 +742,10 @@ namespace MG80ParameterTransferTool
             dataPoint = byTmpBuf1.Length;
 
 
-            int intPreset = a_iPresetVal;
-
             // The value is held in units of 1/10000. Dividing and formatting with four decimals
             // gives, for example, 12345 as "1.2345" and -9999999 as "-999.9999". The culture ci
             // decides the decimal separator sent to the unit.
-            double dPresetVal = intPreset / 10000d;
+            double dPresetVal = a_iPresetVal / 10000d;
 
             string strPreset = dPresetVal.ToString("0.0000", ci);
 
@@ -824,9 +811,7 @@ namespace MG80ParameterTransferTool
             dataPoint = dataTx.Length;
 
 
-            int intPreset = a_iPresetVal;
-
-            double dPresetVal = intPreset / 10000d;
+            double dPresetVal = a_iPresetVal / 10000d;
 
             string strPreset = dPresetVal.ToString("0.0000", ci);
 
@@ -869,9 +854,7 @@ namespace MG80ParameterTransferTool
             dataPoint = dataTx.Length;
 
 
-            int intRefPoint = a_iRefPointVal;
-
-            double dPresetVal = intRefPoint / 10000d;
+            double dPresetVal = a_iRefPointVal / 10000d;
 
             string strPreset = dPresetVal.ToString("0.0000", ci);
 
@@ -1009,9 +992,7 @@ namespace MG80ParameterTransferTool
 
             // As with the preset, the threshold is in 1/10000 units and is written with four
             // decimals after the "=".
-            int intPreset = a_iThreshVal;
-
-            double dPresetVal = intPreset / 10000d;
+            double dPresetVal = a_iThreshVal / 10000d;
 
             string strPreset = dPresetVal.ToString("0.0000", ci);
 

@@ -548,7 +548,7 @@ namespace MG80ParameterTransferTool
                         }
                         // For example, step 5 of 20 gives 0.25, which is reported as 25. The step
                         // can run past the maximum, so the UI side clamps the value.
-                        double dRate = (double)g_stCmdControl.iCmdSeqStep / (double)g_stCmdControl.iCmdSeqStepMax;
+                        double dRate = (double)g_stCmdControl.iCmdSeqStep / g_stCmdControl.iCmdSeqStepMax;
 
                         int iSendPer = (int)(dRate * 100);
                         //進捗状況通知
@@ -727,7 +727,6 @@ namespace MG80ParameterTransferTool
         //ログ表示 及びファイル出力
         private void Addlog(string strMsg )
         {
-            int n = 0;
             try
             {
                 DateTime t = DateTime.Now;
@@ -763,7 +762,6 @@ namespace MG80ParameterTransferTool
             }
             catch
             {
-                n++;
             }
         }
         private static void AddText(FileStream fs, string value)
@@ -933,8 +931,7 @@ namespace MG80ParameterTransferTool
                     {
                         // Comparison elements are also one-based, "KumiNo1" to "KumiNo32", each
                         // with a CompVal child.
-                        string strKumiVal = "KumiNo" + (j + 1).ToString(); ;
-                        strValue = root.Element(strAxis).Element(strKumiVal).Element("CompVal").Value;
+                        strValue = root.Element(strAxis).Element("KumiNo" + (j + 1).ToString()).Element("CompVal").Value;
                         g_WorksCompVal[i, j] = System.Convert.ToInt64(strValue);
 
                     }
@@ -975,8 +972,7 @@ namespace MG80ParameterTransferTool
 
 
                 //g_MachineInfo
-                string strMachineInfo = "DeviceInformation";
-                g_stWorksMachineInfo.MAC = root.Element(strMachineInfo).Element("MACaddress").Value;
+                g_stWorksMachineInfo.MAC = root.Element("DeviceInformation").Element("MACaddress").Value;
 
                 return 0;
             }

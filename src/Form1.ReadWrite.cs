@@ -371,20 +371,15 @@ public partial class Form1 : Form
                 string strMainSign = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 1);
                 if (("+" == strMainSign) || ("-" == strMainSign))
                 {
-                    Array.Clear(byBuf, 0, byBuf.Length);
-                    Array.Copy(byRecvData, 6, byBuf, 0, byBuf.Length);
-                    // The main axis code at offset 6 is read but not used; the stored main axis is
-                    // always the axis index itself.
-                    string strCD1 = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 3);
-
-                    int iTmpVal = iAxisIdx;
+                    // The main axis code at offset 6 is not read; the stored main axis is always
+                    // the axis index itself.
                     // Index 16 or more is rejected before the array is written; both sign errors
                     // return at once without going on to the sub-axis fields.
-                    if (16 > iTmpVal)
+                    if (16 > iAxisIdx)
                     {
                         g_stParamAxisAdd[iAxisIdx].strMainSign = strMainSign;
 
-                        g_stParamAxisAdd[iAxisIdx].strMainAxis = iTmpVal.ToString();
+                        g_stParamAxisAdd[iAxisIdx].strMainAxis = iAxisIdx.ToString();
                     }
                     else
                     {
@@ -673,8 +668,7 @@ public partial class Form1 : Form
                     // is not a number throws instead of giving a parameter error.
                     double dbRes = double.Parse(strRes, NumberStyles.Any, ci);
                     // The value is stored scaled by 10000; for example "0.0025" becomes 25.
-                    long lcMesRes = (long)Math.Round(dbRes * 10000.0);
-                    g_ParamCompVal[iAxisIdx, iKumiIdx] = lcMesRes;
+                    g_ParamCompVal[iAxisIdx, iKumiIdx] = (long)Math.Round(dbRes * 10000.0);
                 }
             }
             return iRes;
