@@ -50,7 +50,7 @@ namespace MG80ParameterTransferTool
                 xmldoc.Root.Add(setNetwork);
 
                 //Axis設定情報登録
-                for (i = 0; i < 16; i++)
+                for (i = 0; i < DEF_AXIS_MAX; i++)
                 {
                     //1軸目の情報を登録
                     XElement setAxis = new XElement("Axis" + (i + 1).ToString());
@@ -79,7 +79,7 @@ namespace MG80ParameterTransferTool
 
                     // Thirty-two comparator values are saved for every axis under KumiNo1 to
                     // KumiNo32, whatever KumiNo holds.
-                    for (j = 0; j < 32; j++)
+                    for (j = 0; j < DEF_COMP_MAX; j++)
                     {
                         //コンパレータ値の設定
                         XElement setComp = new XElement("KumiNo" + (j + 1).ToString());
@@ -240,7 +240,7 @@ namespace MG80ParameterTransferTool
                 //プロトコル
                 int chkptl = int.Parse(g_stWorksProtocol.PTL);
 
-                if (!((0 <= chkptl) && (1 >= chkptl)))
+                if (!((ePROTCOL_TCP <= chkptl) && (ePROTCOL_UDP >= chkptl)))
                 {
                     return -7;
                 }
@@ -256,27 +256,27 @@ namespace MG80ParameterTransferTool
 
 
                 //各軸情報登録
-                for (i = 0; i < 16; i++)
+                for (i = 0; i < DEF_AXIS_MAX; i++)
                 {
                     //プリセット値
                     lVal = g_stWorksPreset[i].PresetVal;
                     // The limit ±9999999 matches seven digits in 1/10000 units, that is ±999.9999
                     // when sent.
-                    if (!((-9999999L <= lVal) && (9999999L >= lVal)))
+                    if (!((DEF_PRESET_VAL_LO <= lVal) && (DEF_PRESET_VAL_HI >= lVal)))
                     {
                         return DEF_E_ID_VERIFYERR;
                     }
 
                     //基準点
                     lVal = g_stWorksRefPoint[i].RefPointVal;
-                    if (!((-9999999L <= lVal) && (9999999L >= lVal)))
+                    if (!((DEF_POINT_VAL_LO <= lVal) && (DEF_POINT_VAL_HI >= lVal)))
                     {
                         return -102;
                     }
 
                     //マスタプリセット値
                     lVal = g_stWorksMPreset[i].MPresetVal;
-                    if (!((-9999999L <= lVal) && (9999999L >= lVal)))
+                    if (!((DEF_MPRESET_VAL_LO <= lVal) && (DEF_MPRESET_VAL_HI >= lVal)))
                     {
                         return -103;
                     }
@@ -299,7 +299,7 @@ namespace MG80ParameterTransferTool
                     int chkkumi = 0;
                     if (int.TryParse(g_stWorksCompMde[i].strKumi, out chkkumi))
                     {
-                        if (!((1 <= chkkumi) && (16 >= chkkumi)))
+                        if (!((eCOMP_Kumi1 <= chkkumi) && (eCOMP_Kumi16 >= chkkumi)))
                         {
                             return -106;
                         }
@@ -313,7 +313,7 @@ namespace MG80ParameterTransferTool
                     int chkdan = 0;
                     if (int.TryParse(g_stWorksCompMde[i].strDan, out chkdan))
                     {
-                        if ((0 > chkdan) || (3 < chkdan))
+                        if ((eCOMP_Dan2 > chkdan) || (eCOMP_Dan16 < chkdan))
                         {
                             return -108;
                         }
@@ -324,16 +324,16 @@ namespace MG80ParameterTransferTool
                     }
 
                     //演算対象
-                    if ((int.Parse(g_stWorksCompMde[i].strTarget) < 0) || (int.Parse(g_stWorksCompMde[i].strTarget) >= 4))
+                    if ((int.Parse(g_stWorksCompMde[i].strTarget) < eCOMP_SEL_REAL) || (int.Parse(g_stWorksCompMde[i].strTarget) >= eCOMP_SEL_KINDMAX))
                     {
                         return -110;
                     }
 
                     //コンパレータ値
-                    for (j = 0; j < 32; j++)
+                    for (j = 0; j < DEF_COMP_MAX; j++)
                     {
                         lVal = g_WorksCompVal[i, j];
-                        if (!((-9999999L <= lVal) && (9999999L >= lVal)))
+                        if (!((DEF_COMP_VAL_LO <= lVal) && (DEF_COMP_VAL_HI >= lVal)))
                         {
                             return -111;
                         }
@@ -347,7 +347,7 @@ namespace MG80ParameterTransferTool
 
                     //出力分解能
                     int chkout1 = int.Parse(g_stWorksOutresol[i].strResol);
-                    if ((1 > chkout1) || (5 < chkout1))
+                    if ((eResol_0_1 > chkout1) || (eResol10_0 < chkout1))
                     {
                         return -113;
                     }
@@ -356,7 +356,7 @@ namespace MG80ParameterTransferTool
                     int chkinp = 0;
                     if (int.TryParse(g_stWorksInpuresol[i].strResol, out chkinp))
                     {
-                        if ((1 > chkinp) || (5 < chkinp))
+                        if ((eResol_0_1 > chkinp) || (eResol10_0 < chkinp))
                         {
                             return -114;
                         }
@@ -378,7 +378,7 @@ namespace MG80ParameterTransferTool
                     // With a null format provider the current culture's sign rules apply.
                     if (int.TryParse(g_stWorksAxisAdd[i].strMainAxis, NumberStyles.Integer, null, out chkmain))
                     {
-                        if (!((0 <= chkmain) && (15 >= chkmain)))
+                        if (!((eADD_Axis0 <= chkmain) && (eADD_AxisF >= chkmain)))
                         {
                             return -1;
                         }
@@ -398,7 +398,7 @@ namespace MG80ParameterTransferTool
                     int chksub1 = 0;
                     if (int.TryParse(g_stWorksAxisAdd[i].strSubAxis, NumberStyles.Integer, null, out chksub1))
                     {
-                        if (!((0 <= chksub1) && (15 >= chksub1)))
+                        if (!((eADD_Axis0 <= chksub1) && (eADD_AxisF >= chksub1)))
                         {
                             return -1;
                         }
@@ -414,7 +414,7 @@ namespace MG80ParameterTransferTool
                 //対象機種
                 int chkregion = int.Parse(g_stWorksRegionalsetting.Region);
 
-                if (!((0 <= chkregion) && (3 >= chkregion)))
+                if (!((eRegion_NON <= chkregion) && (eRegion_STD2 >= chkregion)))
                 {
                     return -201;
                 }
@@ -440,7 +440,7 @@ namespace MG80ParameterTransferTool
                 //データタイプ
                 int chktype = int.Parse(g_stWorksDatatype.Datatype);
 
-                if (!((0 <= chktype) && (2 >= chktype)))
+                if (!((eHEAD_TYPE_NON <= chktype) && (eHEAD_TYPE2 >= chktype)))
                 {
                     return -204;
                 }
@@ -448,7 +448,7 @@ namespace MG80ParameterTransferTool
                 //データデリミタ
                 int chkdel = int.Parse(g_stWorksDatadelimiter.Datadel);
 
-                if (!((0 <= chkdel) && (1 >= chkdel)))
+                if (!((eSEP_SPACE <= chkdel) && (eSEP_CRLF >= chkdel)))
                 {
                     return -205;
                 }
@@ -456,7 +456,7 @@ namespace MG80ParameterTransferTool
                 //レスポンス
                 int chkres = int.Parse(g_stWorksResponseSetting.RES);
 
-                if (!((0 <= chkres) && (1 >= chkres)))
+                if (!((eRES_OFF <= chkres) && (eRES_ON >= chkres)))
                 {
                     return -206;
                 }
@@ -922,7 +922,7 @@ namespace MG80ParameterTransferTool
 
             // A count outside 1 to 16 keeps the template's "01" rather than failing. Inside the
             // range, "D2" pads to two digits, so 7 is sent as "07".
-            if ((1 <= a_iKumiNum) && (16 >= a_iKumiNum))
+            if ((eCOMP_Kumi1 <= a_iKumiNum) && (eCOMP_Kumi16 >= a_iKumiNum))
             {
                 string strCode = a_iKumiNum.ToString("D2");
 
@@ -969,10 +969,10 @@ namespace MG80ParameterTransferTool
             // the mode is below 4 and the index is below 32. Otherwise "0101" is sent. A negative
             // mode or index passes these tests and throws on the lookup. The table entry must have
             // at least four characters.
-            if (4 > a_iDanMode)
+            if (eCOMP_Dan_MAX > a_iDanMode)
             {
 
-                if (32 > a_iICmpidx)
+                if (DEF_COMP_MAX > a_iICmpidx)
                 {
                     strTmp1 = strCmpKumiDanAscii[a_iDanMode][a_iICmpidx];
 
@@ -1016,10 +1016,10 @@ namespace MG80ParameterTransferTool
             dataTx[6] = (Byte)(a_iGuage % 4 + 0x41);
 
             // The code at index 8 to 11 is chosen by the same rule as in the set command.
-            if (4 > a_iDanMode)
+            if (eCOMP_Dan_MAX > a_iDanMode)
             {
 
-                if (32 > a_iICmpidx)
+                if (DEF_COMP_MAX > a_iICmpidx)
                 {
                     strTmp1 = strCmpKumiDanAscii[a_iDanMode][a_iICmpidx];
 

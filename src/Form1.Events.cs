@@ -267,8 +267,8 @@ namespace MG80ParameterTransferTool
                     // GetLength(0) is the number of rows, which is the number of command steps in
                     // the read table.
                     g_stCmdControl.iCmdSeqStepMax = tbl_CmdSeqRead.GetLength(0);
-                    g_stCmdControl.iCmdSeqKind = 0;
-                    g_stCmdControl.iCmdSeqResult = 1;
+                    g_stCmdControl.iCmdSeqKind = CMD_SEQ_KIND_READ;
+                    g_stCmdControl.iCmdSeqResult = DEF_E_ID_OK;
                     g_stCmdControl.bWaitFlg = true;
 
                     Addlog(LOG_MSG_START_READ);
@@ -369,8 +369,8 @@ namespace MG80ParameterTransferTool
 
                     g_stCmdControl.iCmdSeqStep = 0;
                     g_stCmdControl.iCmdSeqStepMax = tbl_CmdSeqWrite.GetLength(0);
-                    g_stCmdControl.iCmdSeqKind = 1;
-                    g_stCmdControl.iCmdSeqResult = 1;
+                    g_stCmdControl.iCmdSeqKind = CMD_SEQ_KIND_WRITE;
+                    g_stCmdControl.iCmdSeqResult = DEF_E_ID_OK;
                     g_stCmdControl.bWaitFlg = true;
                     // Cleared at the start of every write. DEF_E_ID_MCM_CHG_STOP is reported
                     // separately when the run completes.
@@ -452,8 +452,8 @@ namespace MG80ParameterTransferTool
 
                     g_stCmdControl.iCmdSeqStep = 0;
                     g_stCmdControl.iCmdSeqStepMax = tbl_CmdSeqVerify.GetLength(0);
-                    g_stCmdControl.iCmdSeqKind = 2;
-                    g_stCmdControl.iCmdSeqResult = 1;
+                    g_stCmdControl.iCmdSeqKind = CMD_SEQ_KIND_VERIFY;
+                    g_stCmdControl.iCmdSeqResult = DEF_E_ID_OK;
                     g_stCmdControl.bWaitFlg = true;
 
                     Addlog(LOG_MSG_START_VERIFY);
@@ -541,7 +541,7 @@ namespace MG80ParameterTransferTool
 
                         // A return of 1 or -1 means the sequence should keep going. Any other
                         // value is taken as the final result and ends the loop.
-                        if (iRtn!=1 && iRtn!=-1) //No reaction and reception incompleion
+                        if (iRtn!=DEF_E_ID_OK && iRtn!=DEF_E_ID_RESERR) //No reaction and reception incompleion
                         {
                             g_stCmdControl.iCmdSeqResult = iRtn;
                             g_stCmdControl.bWaitFlg = false;
@@ -615,8 +615,8 @@ namespace MG80ParameterTransferTool
 
                 switch (g_stCmdControl.iCmdSeqKind)
                 {
-                    case 0://CMD_SEQ_KIND_READ
-                        if (1 == g_stCmdControl.iCmdSeqResult)
+                    case CMD_SEQ_KIND_READ:
+                        if (DEF_E_ID_OK == g_stCmdControl.iCmdSeqResult)
                         {
                             Addlog(LOG_MSG_SUCCESS_READ);
 
@@ -671,8 +671,8 @@ namespace MG80ParameterTransferTool
                             MessageBox.Show(LOG_MSG_FINISH_NG, LOG_MSG_FINISH_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         break;
-                    case 1://CMD_SEQ_KIND_WRITE
-                        if (1 == g_stCmdControl.iCmdSeqResult)
+                    case CMD_SEQ_KIND_WRITE:
+                        if (DEF_E_ID_OK == g_stCmdControl.iCmdSeqResult)
                         {
                             Addlog(LOG_MSG_SUCCESS_WRITE);
                             MessageBox.Show(LOG_MSG_FINISH_OK, LOG_MSG_FINISH_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -688,8 +688,8 @@ namespace MG80ParameterTransferTool
                             MessageBox.Show(LOG_MSG_FINISH_NG, LOG_MSG_FINISH_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         break;
-                    case 2://CMD_SEQ_KIND_VERIFY
-                        if (1 == g_stCmdControl.iCmdSeqResult)
+                    case CMD_SEQ_KIND_VERIFY:
+                        if (DEF_E_ID_OK == g_stCmdControl.iCmdSeqResult)
                         {
                             Addlog(LOG_MSG_SUCCESS_VERIFY);
                             MessageBox.Show(LOG_MSG_FINISH_OK, LOG_MSG_FINISH_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -788,7 +788,7 @@ namespace MG80ParameterTransferTool
 
             g_stParamPort.PORT = "49154";
 
-            for( int i=0; i < 16; i++ )
+            for( int i=0; i < DEF_AXIS_MAX; i++ )
             {
                 g_stParamPreset[i].PresetVal   = 0;
                 g_stParamRefPoint[i].RefPointVal = 0;
@@ -798,7 +798,7 @@ namespace MG80ParameterTransferTool
                 g_stParamCompMde[i].strKumi     = "01";
                 g_stParamCompMde[i].strDan      = "0";
                 g_stParamCompMde[i].strTarget   = "0";
-                for( int j=0; j < 32; j++ )
+                for( int j=0; j < DEF_COMP_MAX; j++ )
                 {
                     g_ParamCompVal[i,j] = DEF_NDT_VAL_HI;
                 }
@@ -835,7 +835,7 @@ namespace MG80ParameterTransferTool
 
             g_stWorksPort.PORT = "49154";
 
-            for( int i=0; i < 16; i++ )
+            for( int i=0; i < DEF_AXIS_MAX; i++ )
             {
                 g_stWorksPreset[i].PresetVal = 0;
                 g_stWorksRefPoint[i].RefPointVal = 0;
@@ -845,7 +845,7 @@ namespace MG80ParameterTransferTool
                 g_stWorksCompMde[i].strKumi = "01";
                 g_stWorksCompMde[i].strDan = "0";
                 g_stWorksCompMde[i].strTarget = "0";
-                for( int j=0; j < 32; j++ )
+                for( int j=0; j < DEF_COMP_MAX; j++ )
                 {
                     g_WorksCompVal[i,j] = DEF_NDT_VAL_HI;
                 }
@@ -906,7 +906,7 @@ namespace MG80ParameterTransferTool
 
                 string strValue;
 
-                for (int i = 0; i < 16; i++)
+                for (int i = 0; i < DEF_AXIS_MAX; i++)
                 {
                     // The XML element names are one-based: axis index 0 is "Axis1" and index 15 is
                     // "Axis16".
@@ -927,7 +927,7 @@ namespace MG80ParameterTransferTool
                     g_stWorksCompMde[i].strDan = root.Element(strAxis).Element("DanMode").Value;
                     g_stWorksCompMde[i].strTarget = root.Element(strAxis).Element("Target").Value;
 
-                    for (int j = 0; j < 32; j++)
+                    for (int j = 0; j < DEF_COMP_MAX; j++)
                     {
                         // Comparison elements are also one-based, "KumiNo1" to "KumiNo32", each
                         // with a CompVal child.

@@ -128,11 +128,11 @@ public partial class Form1 : Form
                     // read parsers act on.
                     if (0 <= strRecvCmd.IndexOf("ER"))
                     {
-                        iRes = -1;
+                        iRes = DEF_E_ID_RESERR;
                     }
                     else
                     {
-                        iRes = 1;
+                        iRes = DEF_E_ID_OK;
                     }
                     backgroundWorker1.ReportProgress(-1, "[Recv]" + strRecvCmd + "\r\n");
                 }
@@ -162,7 +162,7 @@ public partial class Form1 : Form
                 iSendLen = MakeGetCmdCFG(ref bySendData);
                 //--送受信処理
                 iRes = iSubSendRecvCmd(bySendData, iSendLen);
-                if (1 == iRes)
+                if (DEF_E_ID_OK == iRes)
                 {
                     Array.Clear(byAxis, 0, byAxis.Length);
                     // The reply is read at fixed positions from offset 9: two characters of unit
@@ -192,7 +192,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdCTR(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
@@ -226,7 +226,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdMOD(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
@@ -253,7 +253,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdIPR(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 9, byBuf, 0, 1);
@@ -261,7 +261,7 @@ public partial class Form1 : Form
                 // int.Parse throws when the character is not a digit; only resolutions 1 to 5 are
                 // accepted.
                 int iRes1 = int.Parse(strResol);
-                if ((1 <= iRes1) && (5 >= iRes1))
+                if ((eResol_0_1 <= iRes1) && (eResol10_0 >= iRes1))
                 {
                     g_stParamInpuresol[iAxisIdx].strResol = strResol;
                 }
@@ -285,7 +285,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdOPR(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 9, byBuf, 0, byBuf.Length);
@@ -308,7 +308,7 @@ public partial class Form1 : Form
                 }
 
                 int iRes1 = int.Parse(strResol);
-                if ((1 <= iRes1) && (5 >= iRes1))
+                if ((eResol_0_1 <= iRes1) && (eResol10_0 >= iRes1))
                 {
                     g_stParamOutresol[iAxisIdx].strResol = iRes1.ToString();
                 }
@@ -332,7 +332,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdOPD(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 9, byBuf, 0, byBuf.Length);
@@ -364,7 +364,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdADD(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
@@ -375,7 +375,7 @@ public partial class Form1 : Form
                     // the axis index itself.
                     // Index 16 or more is rejected before the array is written; both sign errors
                     // return at once without going on to the sub-axis fields.
-                    if (16 > iAxisIdx)
+                    if (DEF_AXIS_MAX > iAxisIdx)
                     {
                         g_stParamAxisAdd[iAxisIdx].strMainSign = strMainSign;
 
@@ -402,9 +402,9 @@ public partial class Form1 : Form
                     Array.Clear(byBuf, 0, byBuf.Length);
                     Array.Copy(byRecvData, 12, byBuf, 0, byBuf.Length);
                     string strCD2 = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 3);
-                    // 16 marks "not found", so an unknown label is rejected by the same check that
+                    // AXIS_NO_NON marks "not found", so an unknown label is rejected by the check that
                     // limits the index.
-                    int iTmpVal = 16;
+                    int iTmpVal = AXIS_NO_NON;
                     for (int i = 0; i < strAxisLabelAscii.Length; ++i)
                     {
                         if (strCD2 == strAxisLabelAscii[i])
@@ -413,7 +413,7 @@ public partial class Form1 : Form
                             break;
                         }
                     }
-                    if (16 > iTmpVal)
+                    if (DEF_AXIS_MAX > iTmpVal)
                     {
                         g_stParamAxisAdd[iAxisIdx].strSubSign = strSubSign;
 
@@ -447,7 +447,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdPSS(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 9, byBuf, 0, byBuf.Length);
@@ -482,7 +482,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdMCM(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
@@ -512,7 +512,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdMCV(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 9, byBuf, 0, byBuf.Length);
@@ -543,7 +543,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdDPT(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 9, byBuf, 0, byBuf.Length);
@@ -574,19 +574,19 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdCMM(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 9, byBuf, 0, byBuf.Length);
                 string strDan = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 1);
                 int iRes1 = int.Parse(strDan);
-                if ((0 <= iRes1) && (3 >= iRes1))
+                if ((eCOMP_Dan2 <= iRes1) && (eCOMP_Dan16 >= iRes1))
                 {
                     Array.Clear(byBuf, 0, byBuf.Length);
                     Array.Copy(byRecvData, 11, byBuf, 0, byBuf.Length);
                     string strTarget = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 1);
                     iRes1 = int.Parse(strTarget);
-                    if ((0 <= iRes1) && (3 >= iRes1))
+                    if ((eCOMP_SEL_REAL <= iRes1) && (eCOMP_SEL_P_P >= iRes1))
                     {
                         g_stParamCompMde[iAxisIdx].strDan = strDan;
                         g_stParamCompMde[iAxisIdx].strTarget = strTarget;
@@ -616,13 +616,13 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdCMS(iAxisIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 9, byBuf, 0, byBuf.Length);
                 string strKumi = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 2);
                 int iRes1 = int.Parse(strKumi);
-                if ((1 <= iRes1) && (16 >= iRes1))
+                if ((eCOMP_Kumi1 <= iRes1) && (eCOMP_Kumi16 >= iRes1))
                 {
                         g_stParamCompMde[iAxisIdx].strKumi = strKumi;
                 }
@@ -650,7 +650,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdCMV(iAxisIdx, iDan, iKumiIdx, ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 0, byBuf, 0, byBuf.Length);
@@ -685,7 +685,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdHDR(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
@@ -693,7 +693,7 @@ public partial class Form1 : Form
                 // only 0 to 2 are accepted and stored without a leading zero.
                 string strHDR = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 2);
                 int iRes1 = int.Parse(strHDR);
-                if ((0 <= iRes1) && (2 >= iRes1))
+                if ((eHEAD_TYPE_NON <= iRes1) && (eHEAD_TYPE2 >= iRes1))
                 {
                     g_stParamDatatype.Datatype = iRes1.ToString();
                 }
@@ -716,13 +716,13 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdSEP(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
                 string strSep = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 1);
                 int iRes1 = int.Parse(strSep);
-                if ((0 <= iRes1) && (1 >= iRes1))
+                if ((eSEP_SPACE <= iRes1) && (eSEP_CRLF >= iRes1))
                 {
                     g_stParamDatadelimiter.Datadel = strSep;
                 }
@@ -745,7 +745,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdNIP(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
@@ -767,7 +767,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdNGW(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
@@ -789,7 +789,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdNSM(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
@@ -811,13 +811,13 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdNPC(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
                 string strProtocol = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 1);
                 int iRes1 = int.Parse(strProtocol);
-                if ((0 <= iRes1) && (1 >= iRes1))
+                if ((ePROTCOL_TCP <= iRes1) && (ePROTCOL_UDP >= iRes1))
                 {
                     g_stParamProtocol.PTL = strProtocol;
                 }
@@ -840,7 +840,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdNPN(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
@@ -852,7 +852,7 @@ public partial class Form1 : Form
                     // The port must be from 1 up to ePROT_VAL_HI; the port text runs to the end of
                     // the block, and int.TryParse with NumberStyles.Any accepts the surrounding
                     // zero-byte padding only if the library allows it.
-                    if ((1 <= tmpPort) && (ePROT_VAL_HI >= tmpPort))
+                    if ((ePROT_VAL_LO <= tmpPort) && (ePROT_VAL_HI >= tmpPort))
                     {
                         g_stParamPort.PORT = tmpPort.ToString();
                     }
@@ -880,7 +880,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdNDT(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
@@ -926,13 +926,13 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdCRP(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);
                 string strRes = Encoding.GetEncoding("SHIFT-JIS").GetString(byBuf, 0, 1);
                 int iRes1 = int.Parse(strRes);
-                if ((0 <= iRes1) && (1 >= iRes1))
+                if ((eRES_OFF <= iRes1) && (eRES_ON >= iRes1))
                 {
                     g_stParamResponseSetting.RES = strRes;
                 }
@@ -955,7 +955,7 @@ public partial class Form1 : Form
             iSendLen = MakeGetCmdNMC(ref bySendData);
             //--送受信処理
             iRes = iSubSendRecvCmd(bySendData, iSendLen);
-            if (1 == iRes)
+            if (DEF_E_ID_OK == iRes)
             {
                 Array.Clear(byBuf, 0, byBuf.Length);
                 Array.Copy(byRecvData, 4, byBuf, 0, byBuf.Length);

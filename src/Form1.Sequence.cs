@@ -719,7 +719,7 @@ namespace MG80ParameterTransferTool
                     if (DEF_E_ID_OK == iErrCode)
                     {
                         int wk_iRegion = int.Parse(g_stParamRegionalsetting.Region);
-                        if (0 == wk_iRegion)
+                        if (eRegion_NON == wk_iRegion)
                         {
                             // Tagged with progress value -3 rather than the -1 used by verify
                             // messages, so the progress handler can tell the two apart.
